@@ -1,0 +1,10 @@
+namespace BELBEDOR.Core.Domain.Subscription
+{
+	/// <summary>
+	/// A user's answer to a pending subscription change.
+	/// </summary>
+	public enum UserAction
+	{
+		ACCEPT, REJECT
+	}
+}

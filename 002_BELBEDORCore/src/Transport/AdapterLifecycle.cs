@@ -1,0 +1,25 @@
+namespace BELBEDOR.Core.Transport
+{
+	/// <summary>
+	/// Adapter lifecycle.
+	///
+	/// Defines flow steps for the Transport.Worker.
+	/// </summary>
+	public enum AdapterLifecycle
+	{
+		/// <summary>
+		/// Before refresh
+		/// </summary>
+		BEFORE_REFRESH,
+
+		/// <summary>
+		/// Before publish
+		/// </summary>
+		BEFORE_PUBLISH,
+
+		/// <summary>
+		/// Before synchronize
+		/// </summary>
+		BEFORE_SYNC
+	}
+}

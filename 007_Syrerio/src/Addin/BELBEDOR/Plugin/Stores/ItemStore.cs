@@ -1,0 +1,11 @@
+using BELBEDOR.Persistence.KV;
+
+namespace Syrerio.Addin.BELBEDOR.Plugin.Stores
+{
+    /// <summary>
+    /// Adds no members; it exists as a distinct Store type for items.
+    /// </summary>
+    public class ItemStore : Store
+    {
+    }
+}
