@@ -63,7 +63,7 @@ public sealed class RelationSpecProto : pb::IMessage<RelationSpecProto>
 
   /// <summary> Field number for the "relation_type" field. </summary>
   public const int RelationTypeFieldNumber = 1;
-  private global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto relationType_ = global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto.Unspecified;
+  private global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto relationType_ = global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto.Association;
   /// <summary>
   /// Structural link style used when modelling references between clazzes.
   /// </summary>
@@ -144,7 +144,7 @@ public sealed class RelationSpecProto : pb::IMessage<RelationSpecProto>
 
   /// <summary> Field number for the "source" field. </summary>
   public const int SourceFieldNumber = 6;
-  private global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto source_ = global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Unspecified;
+  private global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto source_ = global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Local;
   /// <summary>
   /// Indicates whether the relation was templated in or added as an extension.
   /// </summary>
@@ -254,13 +254,13 @@ public sealed class RelationSpecProto : pb::IMessage<RelationSpecProto>
     // Fields at their default add nothing, matching what is serialized. Messages that are equal
     // under Equals still get equal hashes.
     int hash = 1;
-    if (RelationType != global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto.Unspecified) hash ^= RelationType.GetHashCode();
+    if (RelationType != global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto.Association) hash ^= RelationType.GetHashCode();
     if (Cardinality != global::BELBEDOR.Grpc.Lifecycle.Common.CardinalityProto.Unspecified) hash ^= Cardinality.GetHashCode();
     if (Name.Length != 0) hash ^= Name.GetHashCode();
     if (DisplayName.Length != 0) hash ^= DisplayName.GetHashCode();
     // Always mixed in, since an empty list has its own fixed hash.
     hash ^= validClazzReferences_.GetHashCode();
-    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Unspecified) hash ^= Source.GetHashCode();
+    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Local) hash ^= Source.GetHashCode();
     if (OutboundName.Length != 0) hash ^= OutboundName.GetHashCode();
     if (InboundName.Length != 0) hash ^= InboundName.GetHashCode();
     if (Owns != false) hash ^= Owns.GetHashCode();
@@ -286,7 +286,7 @@ public sealed class RelationSpecProto : pb::IMessage<RelationSpecProto>
   void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
     // Fields at their default are skipped: Unspecified, an empty string, false or null. A reader
     // therefore cannot tell a default value from an absent field.
-    if (RelationType != global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto.Unspecified) {
+    if (RelationType != global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto.Association) {
       // Tag 8 is field 1 with wire type 0 (varint).
       output.WriteRawTag(8);
       output.WriteEnum((int) RelationType);
@@ -305,7 +305,7 @@ public sealed class RelationSpecProto : pb::IMessage<RelationSpecProto>
     }
     // Writes one tag-42 entry per element, and nothing when the list is empty.
     validClazzReferences_.WriteTo(ref output, _repeated_validClazzReferences_codec);
-    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Unspecified) {
+    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Local) {
       output.WriteRawTag(48);
       output.WriteEnum((int) Source);
     }
@@ -337,7 +337,7 @@ public sealed class RelationSpecProto : pb::IMessage<RelationSpecProto>
     // Every field number here is at most 15, so each tag fits in one byte, hence the "1 +". This
     // method must skip exactly the same defaults as InternalWriteTo, or the computed length will
     // not match the bytes written.
-    if (RelationType != global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto.Unspecified) {
+    if (RelationType != global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto.Association) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) RelationType);
     }
     if (Cardinality != global::BELBEDOR.Grpc.Lifecycle.Common.CardinalityProto.Unspecified) {
@@ -350,7 +350,7 @@ public sealed class RelationSpecProto : pb::IMessage<RelationSpecProto>
       size += 1 + pb::CodedOutputStream.ComputeStringSize(DisplayName);
     }
     size += validClazzReferences_.CalculateSize(_repeated_validClazzReferences_codec);
-    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Unspecified) {
+    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Local) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Source);
     }
     if (OutboundName.Length != 0) {
@@ -380,7 +380,7 @@ public sealed class RelationSpecProto : pb::IMessage<RelationSpecProto>
     }
     // Only non-default values overwrite. A merge can never reset a field back to Unspecified, an
     // empty string or false.
-    if (other.RelationType != global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto.Unspecified) {
+    if (other.RelationType != global::BELBEDOR.Grpc.Lifecycle.Common.RelationTypeProto.Association) {
       RelationType = other.RelationType;
     }
     if (other.Cardinality != global::BELBEDOR.Grpc.Lifecycle.Common.CardinalityProto.Unspecified) {
@@ -394,7 +394,7 @@ public sealed class RelationSpecProto : pb::IMessage<RelationSpecProto>
     }
     // Appends rather than replaces. Entries already present stay, and duplicates are kept.
     validClazzReferences_.Add(other.validClazzReferences_);
-    if (other.Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Unspecified) {
+    if (other.Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Local) {
       Source = other.Source;
     }
     if (other.OutboundName.Length != 0) {
@@ -548,7 +548,7 @@ public sealed class PropertySpecProto : pb::IMessage<PropertySpecProto>
 
   /// <summary> Field number for the "source" field. </summary>
   public const int SourceFieldNumber = 2;
-  private global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto source_ = global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Unspecified;
+  private global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto source_ = global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Local;
   /// <summary>
   /// Indicates whether the property was part of the template or extension properties described.
   /// </summary>
@@ -597,7 +597,7 @@ public sealed class PropertySpecProto : pb::IMessage<PropertySpecProto>
   public override int GetHashCode() {
     int hash = 1;
     if (property_ != null) hash ^= Property.GetHashCode();
-    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Unspecified) hash ^= Source.GetHashCode();
+    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Local) hash ^= Source.GetHashCode();
     if (provenance_ != null) hash ^= Provenance.GetHashCode();
     if (_unknownFields != null) {
       hash ^= _unknownFields.GetHashCode();
@@ -621,7 +621,7 @@ public sealed class PropertySpecProto : pb::IMessage<PropertySpecProto>
       output.WriteRawTag(10);
       output.WriteMessage(Property);
     }
-    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Unspecified) {
+    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Local) {
       output.WriteRawTag(16);
       output.WriteEnum((int) Source);
     }
@@ -642,7 +642,7 @@ public sealed class PropertySpecProto : pb::IMessage<PropertySpecProto>
     if (property_ != null) {
       size += 1 + pb::CodedOutputStream.ComputeMessageSize(Property);
     }
-    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Unspecified) {
+    if (Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Local) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Source);
     }
     if (provenance_ != null) {
@@ -668,7 +668,7 @@ public sealed class PropertySpecProto : pb::IMessage<PropertySpecProto>
       Property.MergeFrom(other.Property);
     }
     // An Unspecified source in the other message never overwrites a value set here.
-    if (other.Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Unspecified) {
+    if (other.Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Local) {
       Source = other.Source;
     }
     if (other.provenance_ != null) {

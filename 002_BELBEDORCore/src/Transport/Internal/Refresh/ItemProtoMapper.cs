@@ -47,8 +47,6 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
                     return AsV5(envelope);
                 case ExternalItemServerEnvelope.ExternalItemOneofCase.ExternalItemBinV6:
                     return AsV6(envelope);
-                case ExternalItemServerEnvelope.ExternalItemOneofCase.ExternalItemBinV7:
-                    throw new NotImplementedException();
                 case ExternalItemServerEnvelope.ExternalItemOneofCase.None:
                     // An envelope with no payload yields an empty builder rather than an error.
                     return new ItemBuilder();
@@ -68,8 +66,6 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
                     return envelope.ExternalItemBin.SubscriptionName;
                 case ExternalItemServerEnvelope.ExternalItemOneofCase.ExternalItemBinV6:
                     return envelope.ExternalItemBinV6.SubscriptionName;
-                case ExternalItemServerEnvelope.ExternalItemOneofCase.ExternalItemBinV7:
-                    throw new NotImplementedException();
                 case ExternalItemServerEnvelope.ExternalItemOneofCase.None:
                     return "";
                 default:
