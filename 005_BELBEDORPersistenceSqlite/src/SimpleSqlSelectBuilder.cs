@@ -14,8 +14,8 @@ namespace BELBEDOR.Persistence.Sqlite
     {
         internal enum Direction
         {
-            ASC,
-            DESC
+            Asc,
+            Desc
         }
 
         private readonly List<string> _columns = new List<string>();
@@ -50,7 +50,7 @@ namespace BELBEDOR.Persistence.Sqlite
             return this;
         }
 
-        public SimpleSqlSelectBuilder OrderBy(string column, Direction direction = Direction.ASC)
+        public SimpleSqlSelectBuilder OrderBy(string column, Direction direction = Direction.Asc)
         {
             _orderBy = column ?? throw new ArgumentNullException(nameof(column));
             _direction = direction;
