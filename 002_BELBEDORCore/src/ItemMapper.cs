@@ -9,6 +9,7 @@ using BELBEDOR.Core.Shape;
 
 namespace BELBEDOR.Core
 {
+    using Action = System.Action;
     /// <summary>
     /// Registry of item definitions, looked up by class and by type name, plus the resolvers that
     /// pick a definition from shape ids.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Immutable;
 using System.Threading.Tasks;
 using BELBEDOR.Core;
-using BELBEDOR.Core.Domain.Publish;
 using BELBEDOR.Core.Transport;
 using BELBEDOR.Grpc.Service;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 
 namespace BELBEDOR.Core.Enumerator
 {
@@ -15,5 +16,13 @@ namespace BELBEDOR.Core.Enumerator
 		/// Размер
 		/// </summary>
 		long Size { get; }
+	}
+
+	/// <summary>
+	/// Typed form of ICountableEnumerator.
+	/// </summary>
+	[Obsolete("Use IEnumerator, no more need for ICountableEnumerator")]
+	public interface ICountableEnumerator<out T> : ICountableEnumerator, IEnumerator<T>
+	{
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 
 using static BELBEDOR.Core.Locator.Locator;
-using static BELBEDOR.Core.Locator.Metadata;
 
 namespace BELBEDOR.Core.Locator
 {

@@ -1,4 +1,3 @@
-using Belbedor.SDK.Core;
 using BELBEDOR.Core.Dto;
 using BELBEDOR.Core.Shape;
 using BELBEDOR.Core.Shape.Dto;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BELBEDOR.Core.Dto;
 using BELBEDOR.Core.Dto.Builders;
-using BELBEDOR.Core.Exception;
 using BELBEDOR.Core.Locator;
 
 namespace BELBEDOR.Core.Mapper

@@ -5,7 +5,6 @@ using BELBEDOR.Core.Shape;
 using BELBEDOR.Core.Shape.Dto;
 using BELBEDOR.Core.Collections;
 using BELBEDOR.Core.Locator;
-using Belbedor.SDK.Core;
 using Action = BELBEDOR.Core.Dto.Action;
 
 namespace BELBEDOR.Core.Mapper

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Net.Http;
 using App.Metrics;
-using Package.Infrastructure.Native.Config;
 using BELBEDOR.Core.Transport;
 using BELBEDOR.Core.Types;
 using BELBEDOR.Persistence.KV;

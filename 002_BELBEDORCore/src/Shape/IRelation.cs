@@ -44,4 +44,11 @@ namespace BELBEDOR.Core.Shape
 		/// <param name="target">target</param>
 		void CreateLink(object source, LinkLocator linkLocator, object target);
 	}
+
+	/// <summary>
+	/// A relation owned by items of type S.
+	/// </summary>
+	public interface IRelation<S> : IRelation
+	{
+	}
 }

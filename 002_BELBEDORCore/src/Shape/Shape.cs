@@ -2,7 +2,6 @@ using BELBEDOR.Core.Dto;
 using BELBEDOR.Core.Locator;
 using BELBEDOR.Core.Shape.Dynamic;
 using BELBEDOR.Core.Shape.Dto;
-using BELBEDOR.Sdk.Utils;
 using System.Collections.Immutable;
 using System.Linq;
 using System;

@@ -20,6 +20,16 @@ namespace BELBEDOR.Core.Transport
 		/// <summary>
 		/// Before synchronize
 		/// </summary>
-		BEFORE_SYNC
+		BEFORE_SYNC,
+
+		/// <summary>
+		/// Staging of a synchronize
+		/// </summary>
+		STAGING,
+
+		/// <summary>
+		/// No particular step
+		/// </summary>
+		NONE
 	}
 }

@@ -97,7 +97,7 @@ namespace BELBEDOR.Grpc.Domain
                 {
                     LifecycleComparisonProto comparison = diffStream.Current;
                     // Only Accept maps to Accept; every other action value is sent as Reject.
-                    comparison.UserAction = request.Action == CoreUserAction.Accept
+                    comparison.UserAction = request.Action == CoreUserAction.ACCEPT
                         ? ProtoUserAction.Accept
                         : ProtoUserAction.Reject;
                     // Each write is awaited before the next MoveNext, since a client stream allows
@@ -248,13 +248,13 @@ namespace BELBEDOR.Grpc.Domain
         }
 
         /// <summary>
-        /// Query of type Entity that points at the origin by partition id and entity-set id.
+        /// Query of type ENTITY_SET that points at the origin by partition id and entity-set id.
         /// </summary>
         private Query GenerateQuery(SubscriptionRequest request)
         {
             return new Query
             {
-                Type = QueryType.Entity,
+                Type = QueryType.ENTITY_SET,
                 Partition = request.Origin.GetPartitionId(),
                 EntitySet = request.Origin.GetId()
             };

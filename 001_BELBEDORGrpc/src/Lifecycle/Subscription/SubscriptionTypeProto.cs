@@ -15,6 +15,7 @@ namespace BELBEDOR.Grpc.Lifecycle.Subscription {
     [pbr::OriginalName("LIFECYCLE")] Lifecycle = 0,
     [pbr::OriginalName("ENTITY_SET")] EntitySet = 1,
     [pbr::OriginalName("ORIGIN")] Origin = 2,
+    [pbr::OriginalName("COPY")] Copy = 3,
   }
 
   #endregion

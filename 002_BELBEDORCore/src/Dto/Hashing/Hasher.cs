@@ -5,6 +5,7 @@ using BELBEDOR.Core.Internal;
 
 namespace BELBEDOR.Core.Dto.Hashing
 {
+    using Action = System.Action;
     /// <summary>
     /// All serializers write into the one Packer owned by _packer, so an instance must serve one
     /// call at a time. HasherProvider pools instances for that reason.

@@ -4,6 +4,7 @@ using BELBEDOR.Core.Rebase.Diff.Action;
 
 namespace BELBEDOR.Core.Rebase.Diff
 {
+    using Shape = BELBEDOR.Core.Dto.Shape;
     class AttributesDiffer
     {
 

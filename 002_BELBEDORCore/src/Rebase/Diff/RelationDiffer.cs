@@ -5,6 +5,7 @@ using BELBEDOR.Core.Rebase.Diff.Action;
 
 namespace BELBEDOR.Core.Rebase.Diff
 {
+    using Shape = BELBEDOR.Core.Dto.Shape;
     /// <summary>
     /// Diffs one shape's relations keyed by link locator.
     /// </summary>

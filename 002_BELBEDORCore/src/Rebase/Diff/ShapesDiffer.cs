@@ -4,6 +4,7 @@ using BELBEDOR.Core.Rebase.Diff.Action;
 
 namespace BELBEDOR.Core.Rebase.Diff
 {
+    using Shape = BELBEDOR.Core.Dto.Shape;
     /// <summary>
     /// Diffs shapes by id; a shape present on both sides is diffed member by member instead of
     /// replaced.

@@ -1,6 +1,5 @@
 using DryIoc;
 using DryIoc.Modules;
-using BELBEDOR.Models;
 using BELBEDOR.Core.Transport.Internal.Format;
 
 namespace BELBEDOR.Core.Services.Module

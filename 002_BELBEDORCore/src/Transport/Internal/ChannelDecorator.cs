@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BELBEDOR.Core.Util;
 
 namespace BELBEDOR.Core.Transport.Internal
 {

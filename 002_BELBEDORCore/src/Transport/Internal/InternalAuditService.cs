@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BELBEDOR.Core.Domain.Audit;
-using BELBEDOR.Core.Util;
 
 namespace BELBEDOR.Core.Transport.Internal
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using BELBEDOR.Core.Domain;
 using BELBEDOR.Core.Types;
-using BELBEDOR.Core.Util;
 using Exception = System.Exception;
 
 namespace BELBEDOR.Core.Transport.Internal

@@ -7,7 +7,6 @@ using NLog;
 using BELBEDOR.Core.Auth;
 using BELBEDOR.Core.Rest;
 using BELBEDOR.Core.Transport.Internal.Format;
-using BELBEDOR.Core.Util;
 using BELBEDOR.Grpc.Service;
 
 namespace BELBEDOR.Core.Transport.Internal

@@ -2,7 +2,6 @@ using System;
 using BELBEDOR.Core.Rest;
 using BELBEDOR.Core.Services;
 using BELBEDOR.Core.Transport.Upgrade;
-using BELBEDOR.Core.Util;
 
 namespace BELBEDOR.Core.Transport.Internal
 {

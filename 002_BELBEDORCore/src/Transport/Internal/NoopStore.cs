@@ -1,5 +1,4 @@
 using System.Collections.Immutable;
-using BELBEDOR.Core.State;
 using BELBEDOR.Persistence.Memory;
 
 namespace BELBEDOR.Core.Transport.Internal

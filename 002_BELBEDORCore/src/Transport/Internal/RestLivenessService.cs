@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using BELBEDOR.Core.Services;
-using BELBEDOR.Core.Util;
 
 namespace BELBEDOR.Core.Transport.Internal
 {

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using BELBEDOR.Core.Auth;
-using BELBEDOR.Core.Util;
 
 namespace BELBEDOR.Core.Transport.Internal
 {

@@ -4,6 +4,7 @@ using BELBEDOR.Core.Dto.Builders;
 
 namespace BELBEDOR.Core.Rebase.Diff.Action
 {
+    using Shape = BELBEDOR.Core.Dto.Shape;
 
     /// <summary>
     /// Adds a shape, or if one with the same id exists, merges the new content into it by diffing.

@@ -4,6 +4,7 @@ using System;
 
 namespace BELBEDOR.Core.Rebase.Diff.Action
 {
+    using Shape = BELBEDOR.Core.Dto.Shape;
     /// <summary>
     /// Marks the first shape with the same id REMOVE; nothing happens if none matches.
     /// </summary>

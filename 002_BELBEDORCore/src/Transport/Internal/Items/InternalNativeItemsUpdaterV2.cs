@@ -9,7 +9,7 @@ namespace BELBEDOR.Core.Transport.Internal.Items {
         /// Fixed order: removals, then creations, then updates, each inside its own Before/After
         /// hooks.
         /// </summary>
-        public void Handle(RefreshOptions opts, Mapper.IItemRefreshSupport itemRefreshSupport, Mapper.ItemEnvelopes envelopes) {
+        public void Handle(RefreshOptions opts, IItemRefreshSupport itemRefreshSupport, ItemEnvelopes envelopes) {
             var handler = new Handler(opts, envelopes, itemRefreshSupport);
 
             opts.DeleteHook.Before();
@@ -28,11 +28,11 @@ namespace BELBEDOR.Core.Transport.Internal.Items {
 
     internal class Handler {
         private readonly RefreshOptions _opts;
-        private readonly Mapper.ItemEnvelopes _envelopes;
-        private readonly Mapper.IItemRefreshSupport _itemRefreshSupport;
+        private readonly ItemEnvelopes _envelopes;
+        private readonly IItemRefreshSupport _itemRefreshSupport;
         internal static readonly Logger logger = InternalNativeItemsUpdaterV2.logger;
 
-        public Handler(RefreshOptions opts, Mapper.ItemEnvelopes envelopes, Mapper.IItemRefreshSupport itemRefreshSupport) {
+        public Handler(RefreshOptions opts, ItemEnvelopes envelopes, IItemRefreshSupport itemRefreshSupport) {
             _opts = Preconditions.CheckNotNull(opts, "Argument can't be null");
             _envelopes = Preconditions.CheckNotNull(envelopes, "Argument can't be null");
             _itemRefreshSupport = Preconditions.CheckNotNull(itemRefreshSupport, "Argument can't be null");

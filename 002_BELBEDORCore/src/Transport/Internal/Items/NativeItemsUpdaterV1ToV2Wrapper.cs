@@ -18,6 +18,16 @@ namespace BELBEDOR.Core.Transport.Internal.Items {
         }
 
         /// <summary>
+        /// Removals are handled here; the V1 updater gets the remaining envelopes in the order the
+        /// options give, and its answer maps native locators to correlation ids.
+        /// </summary>
+        public Func<ItemLocator, string> Handle(RefreshOptions opts, IItemRefreshSupport itemRefreshSupport, ItemEnvelopes envelopes) {
+            HandleRemove(opts, envelopes, itemRefreshSupport);
+            var correlationIds = _nativeItemsUpdater.Handle(opts, itemRefreshSupport, CreateList(envelopes, opts.Order));
+            return locator => correlationIds.TryGetValue(locator, out var correlationId) ? correlationId : null;
+        }
+
+        /// <summary>
         /// Builds a list view over the envelopes in the given type order.
         /// </summary>
         private IList<ItemEnvelope> CreateList(ItemEnvelopes envelopes, IList<Type> order) {
@@ -28,7 +38,7 @@ namespace BELBEDOR.Core.Transport.Internal.Items {
         /// Removals run between the delete hooks, and the removed links are deleted before the
         /// After hook.
         /// </summary>
-        private void HandleRemove(RefreshOptions opts, Mapper.ItemEnvelopes envelopes, BELBEDOR.Core.Mapper.IItemRefreshSupport itemRefreshSupport) {
+        private void HandleRemove(RefreshOptions opts, ItemEnvelopes envelopes, IItemRefreshSupport itemRefreshSupport) {
             opts.DeleteHook.Before();
             var handler = new Handler(opts, envelopes, itemRefreshSupport);
             handler.HandleRemove();
@@ -65,9 +75,9 @@ namespace BELBEDOR.Core.Transport.Internal.Items {
     /// </summary>
     internal class EnvelopesListAdapter : IList<ItemEnvelope> {
         private readonly List<string> _correlationIds = new List<string>();
-        private readonly Mapper.ItemEnvelopes _envelopes;
+        private readonly ItemEnvelopes _envelopes;
 
-        public EnvelopesListAdapter(Mapper.ItemEnvelopes envelopes, ItemMapper itemMapper, IList<Type> order) {
+        public EnvelopesListAdapter(ItemEnvelopes envelopes, ItemMapper itemMapper, IList<Type> order) {
             _envelopes = envelopes;
 
             // The ordered types come first, each in its listed order; REMOVE envelopes are left

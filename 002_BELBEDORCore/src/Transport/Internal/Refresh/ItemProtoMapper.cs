@@ -2,6 +2,7 @@ using System;
 using BELBEDOR.Core.Dto;
 using BELBEDOR.Core.Dto.Builders;
 using BELBEDOR.Core.Dto.Mapper;
+using BELBEDOR.Core.Locator;
 using BELBEDOR.Core.Mapper;
 using BELBEDOR.Core.Transport.Internal.Items.Store.Envelope;
 using BELBEDOR.Grpc.Service;

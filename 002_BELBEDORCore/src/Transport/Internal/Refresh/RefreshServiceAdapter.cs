@@ -182,7 +182,7 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
                 if (!string.IsNullOrEmpty(commitIdOrDefault))
                 {
                     //save commit id
-                    _ = await _commitStore.Save(opts.MustGetChannel().Name, commitIdOrDefault);
+                    await _commitStore.Save(opts.MustGetChannel().Name, commitIdOrDefault);
                 }
 
                 //report-refreshed

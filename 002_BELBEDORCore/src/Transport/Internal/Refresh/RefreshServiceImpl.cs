@@ -123,9 +123,9 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
             // this snapshot the base for that commit.
             foreach (var item in _allItemsProvider.CreateCached(response.Channel).GetAllItems())
             {
-                _ = store.Save(item);
+                store.Save(item);
             }
-            _ = store.Commit(commitId);
+            store.Commit(commitId);
         }
     }
 }

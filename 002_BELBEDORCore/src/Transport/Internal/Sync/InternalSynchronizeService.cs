@@ -3,7 +3,6 @@ using BELBEDOR.Core.Rebase;
 using BELBEDOR.Core.Rebase.Strategy;
 using BELBEDOR.Core.Transport.Internal.Refresh;
 using BELBEDOR.Core.Transport.Internal.Refresh.Store;
-using BELBEDOR.Core.Transport.Service;
 using BELBEDOR.Core.Exceptions;
 using BELBEDOR.Persistence.KV;
 

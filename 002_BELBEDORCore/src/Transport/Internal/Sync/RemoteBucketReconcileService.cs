@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Immutable;
 using System.Threading.Tasks;
-using BELBEDOR.Core.Cfg;
 using BELBEDOR.Core.Dto;
 using BELBEDOR.Core.Locator;
 using BELBEDOR.Core.Mapper;
@@ -15,7 +14,6 @@ using BELBEDOR.Core.Transport.Internal.Items.Store.Envelope;
 using BELBEDOR.Core.Transport.Internal.Items.Store.Item;
 using BELBEDOR.Core.Transport.Internal.Publish;
 using BELBEDOR.Core.Transport.Internal.Refresh.Store;
-using BELBEDOR.Core.Transport.Service;
 using BELBEDOR.Grpc.Service;
 using BELBEDOR.Core.Commit;
 using BELBEDOR.Persistence;

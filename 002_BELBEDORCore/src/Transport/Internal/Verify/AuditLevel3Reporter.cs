@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using BELBEDOR.Core.Domain.Audit;
-using BELBEDOR.Core.Util;
 using BELBEDOR.Persistence;
 
 namespace BELBEDOR.Core.Transport.Internal.Verify

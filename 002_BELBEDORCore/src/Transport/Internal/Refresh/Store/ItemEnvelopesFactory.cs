@@ -9,7 +9,6 @@ using BELBEDOR.Core.Dto.Serializer;
 using BELBEDOR.Core.Locator;
 using BELBEDOR.Core.Mapper;
 using BELBEDOR.Core.Services;
-using BELBEDOR.DotNet.Protos.Items;
 using BELBEDOR.Persistence;
 using BELBEDOR.Persistence.KV;
 
@@ -96,7 +95,7 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh.Store
 
                         // Put replaces the envelope while the store is being iterated; this relies
                         // on the store allowing that.
-                        _ = itemEnvelopes.Put(envelopeNew);
+                        itemEnvelopes.Put(envelopeNew);
                     }
                 }
             }

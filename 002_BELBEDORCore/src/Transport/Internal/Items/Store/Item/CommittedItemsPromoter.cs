@@ -4,6 +4,8 @@ using BELBEDOR.Core.Services.Repo;
 using BELBEDOR.Persistence.KV;
 
 namespace BELBEDOR.Core.Transport.Internal.Items.Store.Item {
+    using Store = BELBEDOR.Persistence.KV.Store;
+
     public class CommittedItemsPromoter : IOnCommittedListener {
         private readonly Store store;
 

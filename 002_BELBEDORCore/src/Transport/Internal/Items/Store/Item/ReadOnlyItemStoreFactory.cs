@@ -4,6 +4,8 @@ using BELBEDOR.Core.Transport.Internal.Publish;
 using BELBEDOR.Persistence.KV;
 
 namespace BELBEDOR.Core.Transport.Internal.Items.Store.Item {
+    using Store = BELBEDOR.Persistence.KV.Store;
+
     public class ReadOnlyItemStoreFactory {
         private readonly Store _store;
         private readonly DtoToProtoMapper _dtoToProtoMapper;

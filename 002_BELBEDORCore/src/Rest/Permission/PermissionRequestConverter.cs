@@ -1,0 +1,60 @@
+using System;
+using BELBEDOR.Core.Extensions;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace BELBEDOR.Core.Rest.Permission
+{
+    /// <summary>
+    /// Writes a permission request as one flat object under the field names of Criteria.Fields;
+    /// enums go as their lower-case names, the resource as its EnumMember value.
+    /// </summary>
+    public class PermissionRequestConverter : JsonConverter<PermissionRequest>
+    {
+        public override void WriteJson(JsonWriter writer, PermissionRequest value, JsonSerializer serializer)
+        {
+            new JObject
+            {
+                [Criteria.Fields.ActorType] = value.Actor.Type.ToString().ToLower(),
+                [Criteria.Fields.Actor] = value.Actor.Name,
+                [Criteria.Fields.Scope] = value.Resource.Scope.ToString().ToLower(),
+                [Criteria.Fields.Resource] = value.Resource.Resource.ToEnumMemberAttrValue(),
+                [Criteria.Fields.ResourceLocatorName] = value.Resource.LocatorName,
+                [Criteria.Fields.ResourceLocatorValue] = value.Resource.LocatorValue
+            }.WriteTo(writer);
+        }
+
+        public override PermissionRequest ReadJson(JsonReader reader, Type objectType, PermissionRequest existingValue,
+            bool hasExistingValue, JsonSerializer serializer)
+        {
+            if (reader.TokenType == JsonToken.Null) return null;
+            var json = JObject.Load(reader);
+            string Field(string name) => (string)json[name] ?? "";
+            return new PermissionRequest
+            {
+                Actor = new TypedActor
+                {
+                    Type = Field(Criteria.Fields.ActorType).ToUpper().ParseOrDefault(ActorType.USER),
+                    Name = Field(Criteria.Fields.Actor)
+                },
+                Resource = new ScopedResource
+                {
+                    Scope = Field(Criteria.Fields.Scope).ToUpper().ParseOrDefault(Scope.READ),
+                    Resource = ParseResource(Field(Criteria.Fields.Resource)),
+                    LocatorName = Field(Criteria.Fields.ResourceLocatorName),
+                    LocatorValue = Field(Criteria.Fields.ResourceLocatorValue)
+                }
+            };
+        }
+
+        private static Resource ParseResource(string value)
+        {
+            foreach (Resource resource in Enum.GetValues(typeof(Resource)))
+            {
+                if (resource.ToEnumMemberAttrValue() == value) return resource;
+            }
+
+            throw new JsonSerializationException($"Unknown permission resource: {value}");
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace BELBEDOR.Core
+{
+    /// <summary>
+    /// Gives a new random identifier on every call.
+    /// </summary>
+    public static class UniqueId
+    {
+        public static string Get()
+        {
+            return Guid.NewGuid().ToString();
+        }
+    }
+}
