@@ -1,5 +1,4 @@
 using System;
-using Syrerio.Genesys.Connector.PrireVex.Localization;
 
 namespace Syrerio.Genesys.Common
 {

@@ -13,8 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using Syrerio.Addin.BELBEDOR.Controls.GenerateSubmodel;
 using Syrerio.Addin.BELBEDOR.DigitalThread.Helper;
-using Syrerio.Addin.BELBEDOR.Plugin.Forms;
-using Syrerio.Addin.BELBEDOR.Plugin.Helpers;
 using Syrerio.Addin.BELBEDOR.Plugin.Subscriptions;
 using Syrerio.Addin.BELBEDOR.Resources;
 using Syrerio.Genesys.Client;

@@ -341,7 +341,7 @@ namespace Syrerio.Addin.BELBEDOR.Controls.GenerateSubmodel
         private string ConvertSelectedChannelsToString()
         {
             var channelArray = _selectedChannelsCollection.ToArray();
-            return string.Join(_dictKeyDelimiter.ToString(), channelArray);
+            return string.Join<BELBEDORSelectedChannel>(_dictKeyDelimiter.ToString(), channelArray);
         }
 
         /// <summary>

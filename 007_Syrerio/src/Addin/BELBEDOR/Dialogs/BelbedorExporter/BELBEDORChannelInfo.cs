@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Text;
-using Belbedor.Sdk.Grpc.Items;
 using Syrerio.Addin.BELBEDOR.Plugin.Subscriptions;
 using Syrerio.Addin.BELBEDOR.DigitalThread.Helper;
 using Syrerio.Genesys.Client;

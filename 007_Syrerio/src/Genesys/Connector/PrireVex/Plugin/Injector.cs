@@ -13,11 +13,10 @@ using BELBEDOR.Core.Domain.EntitySet;
 using BELBEDOR.Core.Domain.Subscription;
 using BELBEDOR.Core.Rest;
 using BELBEDOR.Core.Services;
-using BELBEDOR.Core.Services.Logging;
 using BELBEDOR.Core.Field;
 using BELBEDOR.Core.Shape;
 using BELBEDOR.Core.Types;
-using BELBEDOR.Core.Operation;
+using static BELBEDOR.Core.Operation;
 using BELBEDOR.Core.Transport.Upgrade;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -36,7 +35,6 @@ using Syrerio.Genesys.Connector.PrireVex.Plugin.Definition;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Definition.Helpers;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Attach;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Link;
-using Group = BELBEDOR.Core.Domain.Group.Group;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Refresh;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Publish;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Subscription;
@@ -44,9 +42,9 @@ using System.Windows;
 using Syrerio.Genesys.Common.State;
 using Syrerio.Genesys.Connector.Common;
 using Grpc.Core;
+using Channel = BELBEDOR.Core.Channel;
 using Syrerio.Addin.BELBEDOR.Plugin.Services.Readiness;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Repository;
-using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Eager;
 using DataType = Syrerio.Genesys.Common.DataType;
 using BELBEDOR.Persistence.KV;
 using BELBEDOR.Persistence.Sqlite;
@@ -332,7 +330,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                         ClientId = "genesys-plugin",
                         ConnectorInfo = new ConnectorInfo(GetAssemblyName(), GetAssemblyVersion()),
                         DataSourceType = new DataSourceType(properties.DataSourceType),
-                        Transport = GrpcTransportFactory.Create(null),
+                        Transport = GrpcTransportFactory.Create((string)null),
                         CacheStore = new SQLiteStore("Data Source=" + datastorePath + "\\belbedorItemsStore.sqlite"),
                         ReadinessService = new ReadinessServiceImpl(),
                         Store = new SQLiteStore("Data Source=" + datastorePath + "\\belbedorCommitsStore.sqlite")
@@ -613,16 +611,16 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                     var audit = await _auditService.GetByTrackingId(ticket.TrackingId);
                     if (ticketStatus.IsFailed()
                         || BELBEDOR.Core.Operation.Status.Cancelled == ticketStatus
-                        || ticketStatus == BELBEDOR.Core.Operation.Status.None
-                        || BELBEDOR.Core.Operation.Status.Expired == ticketStatus)
+                        || ticketStatus == BELBEDOR.Core.Operation.Status.Failed
+                        || BELBEDOR.Core.Operation.Status.Rejected == ticketStatus)
                     {
                         throw new BelbedorInternalException(string.Format(
                             Syrerio.Addin.BELBEDOR.Resources.ConnectorPrireVexStrings.BELBEDORConnector_Exception_BadPublishResponse,
                             ticket.TrackingId, audit?.Remarks ?? ticket.Remarks));
                     }
-                    if (BELBEDOR.Core.Operation.Status.Completed == ticketStatus
+                    if (BELBEDOR.Core.Operation.Status.Empty == ticketStatus
                         || BELBEDOR.Core.Operation.Status.Committed == ticketStatus
-                        || BELBEDOR.Core.Operation.Status.Published == ticketStatus
+                        || BELBEDOR.Core.Operation.Status.Current == ticketStatus
                         || BELBEDOR.Core.Operation.Status.Synchronized == ticketStatus
                         || BELBEDOR.Core.Operation.Status.Refreshed == ticketStatus)
                     {
@@ -2124,7 +2122,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                                             wasConverted = attDefinition.DataType.TryConvertValue(BELBEDOR.Core.Field.Fields.Bool.FromValue(prop.Value), ref val);
                                             break;
                                         }
-                                    case BELBEDOR.Core.Dto.ValueFormat.DateTime:
+                                    case BELBEDOR.Core.Dto.ValueFormat.Timestamp:
                                         {
                                             wasConverted = attDefinition.DataType.TryConvertValue(BELBEDOR.Core.Field.Fields.DateTime.FromValue(prop.Value), ref val);
                                             break;
@@ -2144,7 +2142,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                                             }
                                             break;
                                         }
-                                    case BELBEDOR.Core.Dto.ValueFormat.List:
+                                    case BELBEDOR.Core.Dto.ValueFormat.Array:
                                         {
                                             // List values are converted according to their
                                             // declared element type; any unknown type is read as a

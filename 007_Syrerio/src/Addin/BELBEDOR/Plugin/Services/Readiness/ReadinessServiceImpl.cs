@@ -37,7 +37,7 @@ namespace Syrerio.Addin.BELBEDOR.Plugin.Services.Readiness
         {
             // The cast picks the ReadyResponse base so Task.FromResult yields Task<ReadyResponse>
             // rather than the subclass task.
-            return Task.FromResult((global::BELBEDOR.Core.Transport.ReadyResponse)new GENESYSReadinessResponse(global::BELBEDOR.Core.Transport.ReadyStatus.Ready));
+            return Task.FromResult((global::BELBEDOR.Core.Transport.ReadyResponse)new GENESYSReadinessResponse(global::BELBEDOR.Core.Transport.ReadyStatus.READY));
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using BELBEDOR.Core;
 using BELBEDOR.Core.Rest;
 using Syrerio.Genesys.Connector.PrireVex.Api;
+using Preconditions = Syrerio.Genesys.Connector.PrireVex.Api.Preconditions;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Services;
 using Syrerio.Addin.BELBEDOR.Resources;
 

@@ -70,7 +70,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Publish
         }
 
         /// <summary>
-        /// Stores the commit id on Completed or Ignored and throws on rejected or failed tickets.
+        /// Stores the commit id on Committed or Empty and throws on rejected or failed tickets.
         /// </summary>
         private async Task checkCommit(Ticket ticket)
         {
@@ -88,12 +88,11 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Publish
                 ticketStatus = await _auditService.GetStatusByTrackingId(ticket.TrackingId);
                 BELBEDOR.Core.Domain.Audit.Audit audit = await _auditService.GetByTrackingId(ticket.TrackingId);
 
-                // Other counts as a failure, not as still running.
-                if (ticketStatus.IsFailed() || BELBEDOR.Core.Operation.Status.Other == ticketStatus)
+                if (ticketStatus.IsFailed() || BELBEDOR.Core.Operation.Status.Failed == ticketStatus)
                 {
                     throw new Exception(String.Format(ConnectorPrireVexStrings.BELBEDORConnector_Exception_BadPublishResponse, ticket.TrackingId, audit.Remarks));
                 }
-                else if (BELBEDOR.Core.Operation.Status.Completed == ticketStatus || BELBEDOR.Core.Operation.Status.Ignored == ticketStatus)
+                else if (BELBEDOR.Core.Operation.Status.Committed == ticketStatus || BELBEDOR.Core.Operation.Status.Empty == ticketStatus)
                 {
                     _commitId = ticket.CommitId;
                     break;

@@ -1,8 +1,6 @@
 using System;
 
-using Syrerio.Genesys.Connector.PrireVex.Api.Domain.Addins;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Definition.Helpers;
-using Syrerio.Genesys.Connector.PrireVex.Plugin.Ui;
 
 namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Publish
 {

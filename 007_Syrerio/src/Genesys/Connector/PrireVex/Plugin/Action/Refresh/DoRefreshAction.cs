@@ -13,10 +13,8 @@ using Syrerio.Genesys.Connector.PrireVex.Api.Domain;
 using Syrerio.Genesys.Common;
 using Syrerio.Genesys.Logging;
 
-using IdentifiedAttribute = Syrerio.Genesys.Connector.PrireVex.Api.Domain.Identified.IdentifiedAttribute;
 using Syrerio.Genesys.Connector.PrireVex.Api;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Attach;
-using Syrerio.Genesys.Connector.PrireVex.Api.Domain.Requirements;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Definition.Helpers;
 using Syrerio.Addin.BELBEDOR.Resources;
 using Grpc.Core;

@@ -13,10 +13,8 @@ using Syrerio.Genesys.Connector.PrireVex.Api.Domain;
 using Syrerio.Genesys.Common;
 using Syrerio.Genesys.Logging;
 
-using IdentifiedAttribute = Syrerio.Genesys.Connector.PrireVex.Api.Domain.Identified.IdentifiedAttribute;
 using Syrerio.Genesys.Connector.PrireVex.Api;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Attach;
-using Syrerio.Genesys.Connector.PrireVex.Api.Domain.Requirements;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Definition.Helpers;
 using Syrerio.Addin.BELBEDOR.Resources;
 using Grpc.Core;
@@ -75,7 +73,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Refresh
         }
 
         /// <summary>
-        /// Returns the ticket's commit when it ends as Completed or Ignored; otherwise the commit
+        /// Returns the ticket's commit when it ends as Committed or Empty; otherwise the commit
         /// passed in.
         /// </summary>
         private async Task<string> checkCommit(Ticket ticket, string latestCommit)
@@ -95,12 +93,11 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Refresh
                 ticketStatus = await _auditService.GetStatusByTrackingId(ticket.TrackingId);
                 BELBEDOR.Core.Domain.Audit.Audit audit = await _auditService.GetByTrackingId(ticket.TrackingId);
 
-                // Other counts as a failure, not as still running.
-                if (ticketStatus.IsFailed() || BELBEDOR.Core.Operation.Status.Other == ticketStatus)
+                if (ticketStatus.IsFailed() || BELBEDOR.Core.Operation.Status.Failed == ticketStatus)
                 {
                     throw new Exception(String.Format(ConnectorPrireVexStrings.BELBEDORConnector_Exception_BadPublishResponse, ticket.TrackingId, audit.Remarks));
                 }
-                else if (BELBEDOR.Core.Operation.Status.Completed == ticketStatus || BELBEDOR.Core.Operation.Status.Ignored == ticketStatus)
+                else if (BELBEDOR.Core.Operation.Status.Committed == ticketStatus || BELBEDOR.Core.Operation.Status.Empty == ticketStatus)
                 {
                     latestCommit = ticket.CommitId;
                     break;

@@ -4,7 +4,6 @@ using System.Threading;
 
 using Syrerio.Genesys.Connector.PrireVex.Api;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Link;
-using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.IdentifiedObject;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Helpers;
 using BELBEDOR.Core;
 

@@ -2,7 +2,6 @@ using System;
 
 
 using Syrerio.Genesys.Connector.PrireVex.Api;
-using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.IdentifiedObject;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Link;
 using Syrerio.Genesys.Connector.PrireVex.Plugin.Helpers;
 using System.Threading;

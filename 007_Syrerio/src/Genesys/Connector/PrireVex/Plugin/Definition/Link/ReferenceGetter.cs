@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Syrerio.Genesys.Connector.PrireVex.Api.Domain;
+using BELBEDOR.Core;
 
 namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Definition.Link
 {
