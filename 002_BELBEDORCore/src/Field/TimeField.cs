@@ -21,7 +21,7 @@ namespace BELBEDOR.Core.Field
         {
             if (!value.Format.Equals(Format))
             {
-                CreateNull();
+                return CreateNull();
             }
 
             // Values tagged "time" (case-sensitive) hold a plain millisecond count, e.g. "90000"
