@@ -124,6 +124,19 @@ namespace PlatformStub
                 var trackingId = string.IsNullOrEmpty(ticket.TrackingId) ? NewTrackingId() : ticket.TrackingId;
                 var subject = string.IsNullOrEmpty(ticket.Subject) ? Header(headers, "subject") ?? "" : ticket.Subject;
                 var intent = Header(headers, "intent") ?? "handshake";
+                // A base commit the channel never had is rejected: the client must start over.
+                if (!string.IsNullOrEmpty(ticket.CommitId) && _state.FindCommit(channel.Name, ticket.CommitId) == null)
+                {
+                    _state.AddPlatformAudit(trackingId, "rejected", subject, channel.Name, intent, user, "unknown commit " + ticket.CommitId);
+                    await responseStream.WriteAsync(new TicketMessage
+                    {
+                        TrackingId = trackingId, Status = "rejected", Channel = channel.Name, CommitId = ticket.CommitId,
+                        Waypoint = "gateway", Subject = subject, Intent = intent, Remarks = "unknown commit " + ticket.CommitId,
+                        Hints = { { "do-reset-refresh", "true" }, { "do-reset-sync", "true" } },
+                        Info = { { "status-code", "99404" }, { "channel", channel.Name } }
+                    });
+                    continue;
+                }
                 _state.AddPlatformAudit(trackingId, "initiated", subject, channel.Name, intent, user, "handshake");
                 await responseStream.WriteAsync(new TicketMessage
                 {
@@ -136,6 +149,10 @@ namespace PlatformStub
 
         public override async Task connect(ConnectionMessage request, IServerStreamWriter<ConnectionMessage> responseStream, ServerCallContext context)
         {
+            if (!_state.ConnectSupported)
+            {
+                throw new RpcException(new Status(StatusCode.Unimplemented, "connect is not served by this gateway"));
+            }
             var found = _state.FindChannels(request.Channel, request.DataSourceType, request.Params);
             if (found.Count == 0)
             {

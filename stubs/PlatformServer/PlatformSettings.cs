@@ -31,6 +31,10 @@ namespace PlatformStub
         [JsonProperty("refreshTokenLifetimeSeconds")]
         public int RefreshTokenLifetimeSeconds { get; set; } = 1800;
 
+        /// <summary>False makes the gateway answer connect as unimplemented, as gateways without it do.</summary>
+        [JsonProperty("connectSupported")]
+        public bool ConnectSupported { get; set; } = true;
+
         public static PlatformSettings Load(string path = null)
         {
             path = path ?? Path.Combine(System.AppContext.BaseDirectory, FileName);

@@ -79,6 +79,8 @@ namespace PlatformStub
 
         public string TenantVersion => _settings.TenantVersion;
 
+        public bool ConnectSupported => _settings.ConnectSupported;
+
         #region Sign-in
 
         /// <summary>Password grant: null when the user is not one of the configured users.</summary>
@@ -247,7 +249,17 @@ namespace PlatformStub
             lock (_gate)
             {
                 var items = partial ? new Dictionary<string, ExternalItemServerEnvelope>(channel.Items) : new Dictionary<string, ExternalItemServerEnvelope>();
-                foreach (var e in envelopes) items[KeyOf(e)] = e;
+                foreach (var e in envelopes)
+                {
+                    // An item sent without a correlation id is correlated by its locator: it keeps
+                    // the id of the channel's item at that locator, or gets a new one.
+                    if (string.IsNullOrEmpty(e.CorrelationId))
+                    {
+                        e.CorrelationId = channel.Items.Values.FirstOrDefault(i => i.CorrelationTree?.Locator == e.CorrelationTree.Locator)?.CorrelationId ?? NewId();
+                        e.CorrelationTree.CorrelationId = e.CorrelationId;
+                    }
+                    items[KeyOf(e)] = e;
+                }
                 channel.Items = items;
                 return AddCommit(channel, View(channel), trackingId, user, device, intent);
             }

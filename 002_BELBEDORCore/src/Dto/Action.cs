@@ -5,6 +5,6 @@ namespace BELBEDOR.Core.Dto
 	/// </summary>
 	public enum Action
 	{
-		NOOP, ADD, UPDATE, REMOVE, MERGE, CLEAR
+		NOOP, ADD, UPDATE, REMOVE, CLEAR
 	}
 }

@@ -25,7 +25,7 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
         {
             // For a model delete the locator comes from the envelope's correlation tree, not from
             // the mapped payload.
-            var dtoAction = ServerEnvelope.IsModelDelete(envelope) ? Dto.Action.REMOVE : Dto.Action.MERGE;
+            var dtoAction = ServerEnvelope.IsModelDelete(envelope) ? Dto.Action.REMOVE : Dto.Action.ADD;
 
             var dtoBuild = CreateBuilderAndMap(envelope);
             if (dtoAction == Dto.Action.REMOVE)
