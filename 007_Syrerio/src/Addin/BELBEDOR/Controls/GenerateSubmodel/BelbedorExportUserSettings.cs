@@ -80,7 +80,7 @@ namespace Syrerio.Addin.BELBEDOR.Controls.GenerateSubmodel
             }
             set
             {
-                this["Username"] = value;
+                this["UserName"] = value;
             }
         }
 

@@ -176,6 +176,8 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
         }
 
         public Task<(Boolean WasSuccessful, List<string> Errors, List<string> DeletedSubscriptions)> UpgradeChannel(BELBEDOR.Core.Channel channel) {
+            // The upgrade applies the refreshed items, so the item repository must be registered.
+            _container.PopulateNativeItemRepo();
             return _container.UpgradeChannels(channel);
         }
         public void VerifyCurrentProject(Guid projId)
