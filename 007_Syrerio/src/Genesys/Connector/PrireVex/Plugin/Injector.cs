@@ -613,7 +613,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                     var audit = await _auditService.GetByTrackingId(ticket.TrackingId);
                     if (ticketStatus.IsFailed()
                         || BELBEDOR.Core.Operation.Status.Cancelled == ticketStatus
-                        || ticketStatus == BELBEDOR.Core.Operation.Status.Failed
+                        || ticketStatus == BELBEDOR.Core.Operation.Status.Unknown
                         || BELBEDOR.Core.Operation.Status.Rejected == ticketStatus)
                     {
                         throw new BelbedorInternalException(string.Format(

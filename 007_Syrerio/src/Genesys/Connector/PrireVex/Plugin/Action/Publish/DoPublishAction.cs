@@ -88,7 +88,8 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Publish
                 ticketStatus = await _auditService.GetStatusByTrackingId(ticket.TrackingId);
                 BELBEDOR.Core.Domain.Audit.Audit audit = await _auditService.GetByTrackingId(ticket.TrackingId);
 
-                if (ticketStatus.IsFailed() || BELBEDOR.Core.Operation.Status.Failed == ticketStatus)
+                // Unknown counts as a failure, not as still running.
+                if (ticketStatus.IsFailed() || BELBEDOR.Core.Operation.Status.Unknown == ticketStatus)
                 {
                     throw new Exception(String.Format(ConnectorPrireVexStrings.BELBEDORConnector_Exception_BadPublishResponse, ticket.TrackingId, audit.Remarks));
                 }
