@@ -112,13 +112,7 @@ namespace DryIoc
         public IContainer CreateChild(IfAlreadyRegistered? newIfAlreadyRegistered = null, Rules newRules = null,
             bool withDisposables = false)
         {
-            var rules = newRules ?? Rules;
-            if (newIfAlreadyRegistered != null)
-            {
-                rules = rules.WithDefaultIfAlreadyRegistered(newIfAlreadyRegistered.Value);
-            }
-
-            return new Container(this, rules, withDisposables);
+            return new Container(this, newRules ?? Rules, withDisposables);
         }
 
         public void Register(Factory factory, Type serviceType, IfAlreadyRegistered? ifAlreadyRegistered)

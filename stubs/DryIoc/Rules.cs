@@ -113,9 +113,6 @@ namespace DryIoc
 
         public Rules WithDefaultReuse(IReuse reuse) =>
             new Rules(ConstructorSelector, reuse ?? Reuse.Transient, TrackingDisposableTransients, DefaultIfAlreadyRegistered);
-
-        public Rules WithDefaultIfAlreadyRegistered(IfAlreadyRegistered ifAlreadyRegistered) =>
-            new Rules(ConstructorSelector, DefaultReuse, TrackingDisposableTransients, ifAlreadyRegistered);
     }
 
     public class ContainerException : InvalidOperationException

@@ -20,7 +20,7 @@ namespace MsgPack
         {
             var reader = new MessagePackReader(source);
             var value = reader.ReadInt32();
-            return new UnpackingResult<int>(value, (int) reader.Consumed);
+            return new UnpackingResult<int>(value);
         }
 
         public static int UnpackInt32(Stream source)
@@ -36,6 +36,30 @@ namespace MsgPack
         {
             var reader = new MessagePackReader(ReadValueBytes(source));
             return reader.ReadString();
+        }
+
+        /// <summary>
+        /// Reads an array header (fixarray, array 16 or array 32) and gives the element count.
+        /// </summary>
+        public static long UnpackArrayLength(Stream source)
+        {
+            var code = source.ReadByte();
+            if (code >= MessagePackCode.MinFixArray && code <= MessagePackCode.MaxFixArray)
+            {
+                return code & 0x0f;
+            }
+
+            switch (code)
+            {
+                case MessagePackCode.Array16:
+                    return ReadBigEndian(source, 2);
+                case MessagePackCode.Array32:
+                    return ReadBigEndian(source, 4);
+                case -1:
+                    throw new EndOfStreamException();
+                default:
+                    throw new MessagePackSerializationException("Expected an array header, found code " + code);
+            }
         }
 
         /// <summary>

@@ -2,18 +2,15 @@
 namespace MsgPack
 {
     /// <summary>
-    /// An unpacked value and the number of bytes it took.
+    /// An unpacked value.
     /// </summary>
     public struct UnpackingResult<T>
     {
-        public UnpackingResult(T value, int readCount)
+        public UnpackingResult(T value)
         {
             Value = value;
-            ReadCount = readCount;
         }
 
         public T Value { get; }
-
-        public int ReadCount { get; }
     }
 }

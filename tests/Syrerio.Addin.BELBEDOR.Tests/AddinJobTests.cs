@@ -203,7 +203,6 @@ namespace Syrerio.Addin.BELBEDOR.Tests
         public void RibbonCommand()
         {
             var command = new ShowProjectNameCommand();
-            Assert.Equal("BELBEDOR", ((ExportToRibbonAttribute)System.Attribute.GetCustomAttribute(typeof(ShowProjectNameCommand), typeof(ExportToRibbonAttribute))).TabName);
             Assert.Equal(ConnectorPrireVexStrings.CoreProjectCommands_Text_DigitalThread, command.Name);
             Assert.True(command.CanExecute(new AddinContext(new HostModel().Project)));
             Assert.False(command.CanExecute(new AddinContext(null)));

@@ -35,11 +35,6 @@ namespace BELBEDOR.Core.Locator
         internal LinkLocator(IDictionary<string, string> dictionary) : base(dictionary) { }
 
         /// <summary>
-        /// Converts a dictionary into a LinkLocator instance.
-        /// </summary>
-        public static LinkLocator FromDict(IDictionary<string, string> dict) => Builder(dict).Build();
-
-        /// <summary>
         /// Converts a dictionary into a LinkLocator instance carrying the given relation name.
         /// </summary>
         public static LinkLocator FromDict(IDictionary<string, string> dict, string relationName) =>

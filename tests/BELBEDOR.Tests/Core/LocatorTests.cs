@@ -22,7 +22,7 @@ namespace BELBEDOR.Tests.Core
             Assert.Equal("item", a.Get("__belbedor_type"));
             Assert.NotEqual(a, ItemLocator.FromDict(Dict("a", "1", "b", "3")));
             // a link locator over the same entries is a different kind of locator
-            Assert.False(LinkLocator.FromDict(Dict("a", "1", "b", "2")).Equals(a));
+            Assert.False(LinkLocator.Builder(Dict("a", "1", "b", "2")).Build().Equals(a));
 
             // serialized locators are hash input and index keys: entry order must not matter
             Assert.Equal(HasherProvider.SerializeLocator(Dict("a", "1", "b", "2")), HasherProvider.SerializeLocator(Dict("b", "2", "a", "1")));

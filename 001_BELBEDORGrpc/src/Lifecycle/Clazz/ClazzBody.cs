@@ -667,7 +667,7 @@ public sealed class PropertySpecProto : pb::IMessage<PropertySpecProto>
       }
       Property.MergeFrom(other.Property);
     }
-    // An Unspecified source in the other message never overwrites a value set here.
+    // A Local source in the other message never overwrites a value set here.
     if (other.Source != global::BELBEDOR.Grpc.Lifecycle.Common.SpecificationSourceProto.Local) {
       Source = other.Source;
     }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using MsgPack;
+using BELBEDOR.Core.Dto.Hashing;
 using BELBEDOR.Core.Internal;
 
 namespace BELBEDOR.Core.Dto.Serializer
@@ -26,14 +28,14 @@ namespace BELBEDOR.Core.Dto.Serializer
 
         public byte[] SerializeLocator(IDictionary<string, string> locator)
         {
-            return _packerPool.Use(packer => new LocatorSerializer(packer).Serialize(locator));
+            return HasherProvider.SerializeLocator(locator);
         }
 
         public static IList<Item> DeserializeList(byte[] bytes)
         {
             using (var stream = new MemoryStream(bytes))
             {
-                var count = LocatorSerializer.ReadArrayHeader(stream);
+                var count = Unpacking.UnpackArrayLength(stream);
                 var items = new List<Item>();
                 for (long i = 0; i < count; i++)
                 {

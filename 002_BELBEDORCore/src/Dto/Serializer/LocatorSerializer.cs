@@ -52,7 +52,7 @@ namespace BELBEDOR.Core.Dto.Serializer
 
         internal static IDictionary<string, string> Deserialize(Stream stream)
         {
-            var count = ReadArrayHeader(stream);
+            var count = Unpacking.UnpackArrayLength(stream);
             var result = new Dictionary<string, string>();
             for (long i = 0; i < count; i++)
             {
@@ -61,46 +61,6 @@ namespace BELBEDOR.Core.Dto.Serializer
             }
 
             return result;
-        }
-
-        /// <summary>
-        /// Reads a MessagePack array header (fixarray, array 16 or array 32) and returns the
-        /// element count.
-        /// </summary>
-        internal static long ReadArrayHeader(Stream stream)
-        {
-            var header = stream.ReadByte();
-            if (header >= 0x90 && header <= 0x9f)
-            {
-                return header & 0x0f;
-            }
-
-            switch (header)
-            {
-                case 0xdc:
-                    return ReadBigEndian(stream, 2);
-                case 0xdd:
-                    return ReadBigEndian(stream, 4);
-                default:
-                    throw new InvalidDataException($"Expected a MessagePack array header, found 0x{header:x2}");
-            }
-        }
-
-        private static long ReadBigEndian(Stream stream, int length)
-        {
-            long value = 0;
-            for (var i = 0; i < length; i++)
-            {
-                var b = stream.ReadByte();
-                if (b < 0)
-                {
-                    throw new EndOfStreamException();
-                }
-
-                value = (value << 8) | (uint)b;
-            }
-
-            return value;
         }
     }
 }

@@ -90,7 +90,7 @@ namespace BELBEDOR.Core.Dto.Serializer
             builder._action = (Action)Unpacking.UnpackInt32(stream);
             builder.CorrelationId = Unpacking.UnpackString(stream);
 
-            var count = LocatorSerializer.ReadArrayHeader(stream);
+            var count = Unpacking.UnpackArrayLength(stream);
             var shapes = new List<Shape>();
             for (long i = 0; i < count; i++)
             {
@@ -111,7 +111,7 @@ namespace BELBEDOR.Core.Dto.Serializer
             };
             builder._action = (Action)Unpacking.UnpackInt32(stream);
 
-            var attributes = LocatorSerializer.ReadArrayHeader(stream);
+            var attributes = Unpacking.UnpackArrayLength(stream);
             for (long i = 0; i < attributes; i++)
             {
                 var key = Unpacking.UnpackString(stream);
@@ -124,7 +124,7 @@ namespace BELBEDOR.Core.Dto.Serializer
                 };
             }
 
-            var relations = LocatorSerializer.ReadArrayHeader(stream);
+            var relations = Unpacking.UnpackArrayLength(stream);
             for (long i = 0; i < relations; i++)
             {
                 var relation = new RelationBuilder

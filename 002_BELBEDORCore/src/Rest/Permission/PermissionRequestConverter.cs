@@ -24,37 +24,12 @@ namespace BELBEDOR.Core.Rest.Permission
             }.WriteTo(writer);
         }
 
+        public override bool CanRead => false;
+
         public override PermissionRequest ReadJson(JsonReader reader, Type objectType, PermissionRequest existingValue,
             bool hasExistingValue, JsonSerializer serializer)
         {
-            if (reader.TokenType == JsonToken.Null) return null;
-            var json = JObject.Load(reader);
-            string Field(string name) => (string)json[name] ?? "";
-            return new PermissionRequest
-            {
-                Actor = new TypedActor
-                {
-                    Type = Field(Criteria.Fields.ActorType).ToUpper().ParseOrDefault(ActorType.USER),
-                    Name = Field(Criteria.Fields.Actor)
-                },
-                Resource = new ScopedResource
-                {
-                    Scope = Field(Criteria.Fields.Scope).ToUpper().ParseOrDefault(Scope.READ),
-                    Resource = ParseResource(Field(Criteria.Fields.Resource)),
-                    LocatorName = Field(Criteria.Fields.ResourceLocatorName),
-                    LocatorValue = Field(Criteria.Fields.ResourceLocatorValue)
-                }
-            };
-        }
-
-        private static Resource ParseResource(string value)
-        {
-            foreach (Resource resource in Enum.GetValues(typeof(Resource)))
-            {
-                if (resource.ToEnumMemberAttrValue() == value) return resource;
-            }
-
-            throw new JsonSerializationException($"Unknown permission resource: {value}");
+            throw new NotSupportedException();
         }
     }
 }

@@ -19,13 +19,11 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
         public EnvelopeStore Store { get; }
 
         /// <summary>
-        /// The commit id from the headers, under "commit-id" or else "superprint"; the given
-        /// default when neither is set.
+        /// The commit id from the "commit-id" header; the given default when it is not set.
         /// </summary>
         public string GetCommitIdOrDefault(string defaultCommitId)
         {
-            return MoreObjects.FirstNonEmptyOrDefault(
-                Header(Keys.CommitId), Header("superprint"), defaultCommitId);
+            return MoreObjects.FirstNonEmptyOrDefault(Header(Keys.CommitId), defaultCommitId);
         }
 
         private string Header(string key) => Headers.TryGetValue(key, out var value) ? value?.ToString() : null;
