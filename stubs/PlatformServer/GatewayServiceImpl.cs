@@ -57,7 +57,8 @@ namespace PlatformStub
 
         /// <summary>
         /// "empty" when the channel holds nothing, "current" when the client already has the
-        /// present commit, otherwise "buffered" with the commit to get and the client's base.
+        /// present commit (unless it verifies), otherwise "buffered" with the commit to get and
+        /// the client's base.
         /// </summary>
         public override Task<TicketMessage> refresh(RefreshRequestMessage request, ServerCallContext context)
         {
@@ -68,7 +69,7 @@ namespace PlatformStub
             var intent = Header(headers, "intent") ?? "full-refresh";
             var commit = _state.CurrentCommit(channel, trackingId, user, intent == "upgrade");
 
-            var status = commit.Items.Count == 0 ? "empty" : commit.Superprint == request.CommitId ? "current" : "buffered";
+            var status = commit.Items.Count == 0 ? "empty" : commit.Superprint == request.CommitId && intent != "verify" ? "current" : "buffered";
             _state.AddPlatformAudit(trackingId, status, "refresh", channel.Name, intent, user, commit.Items.Count + " items");
             return Task.FromResult(new TicketMessage
             {
@@ -124,17 +125,26 @@ namespace PlatformStub
                 var trackingId = string.IsNullOrEmpty(ticket.TrackingId) ? NewTrackingId() : ticket.TrackingId;
                 var subject = string.IsNullOrEmpty(ticket.Subject) ? Header(headers, "subject") ?? "" : ticket.Subject;
                 var intent = Header(headers, "intent") ?? "handshake";
-                // A base commit the channel never had is rejected: the client must start over.
-                if (!string.IsNullOrEmpty(ticket.CommitId) && _state.FindCommit(channel.Name, ticket.CommitId) == null)
+                var baseCommit = string.IsNullOrEmpty(ticket.CommitId) ? null : _state.FindCommit(channel.Name, ticket.CommitId);
+                // A base commit the channel never had is rejected: the client must start over. A
+                // publish on a commit that is no longer the head would drop what came since: the
+                // client must synchronize first.
+                (string remarks, string code, string[] hints) refusal = !string.IsNullOrEmpty(ticket.CommitId) && baseCommit == null
+                    ? ("unknown commit ", "99404", new[] { "do-reset-refresh", "do-reset-sync" })
+                    : subject == "publish" && baseCommit != null && baseCommit.Superprint != _state.LatestSuperprint(channel.Name)
+                        ? ("stale commit ", "99409", new[] { "do-full-sync" })
+                        : default;
+                if (refusal.remarks != null)
                 {
-                    _state.AddPlatformAudit(trackingId, "rejected", subject, channel.Name, intent, user, "unknown commit " + ticket.CommitId);
-                    await responseStream.WriteAsync(new TicketMessage
+                    _state.AddPlatformAudit(trackingId, "rejected", subject, channel.Name, intent, user, refusal.remarks + ticket.CommitId);
+                    var rejected = new TicketMessage
                     {
                         TrackingId = trackingId, Status = "rejected", Channel = channel.Name, CommitId = ticket.CommitId,
-                        Waypoint = "gateway", Subject = subject, Intent = intent, Remarks = "unknown commit " + ticket.CommitId,
-                        Hints = { { "do-reset-refresh", "true" }, { "do-reset-sync", "true" } },
-                        Info = { { "status-code", "99404" }, { "channel", channel.Name } }
-                    });
+                        Waypoint = "gateway", Subject = subject, Intent = intent, Remarks = refusal.remarks + ticket.CommitId,
+                        Info = { { "status-code", refusal.code }, { "channel", channel.Name } }
+                    };
+                    foreach (var hint in refusal.hints) rejected.Hints[hint] = "true";
+                    await responseStream.WriteAsync(rejected);
                     continue;
                 }
                 _state.AddPlatformAudit(trackingId, "initiated", subject, channel.Name, intent, user, "handshake");

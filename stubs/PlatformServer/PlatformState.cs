@@ -198,7 +198,7 @@ namespace PlatformStub
             }
         }
 
-        /// <summary>Channels whose name (when given), type (when given) and every given parameter match.</summary>
+        /// <summary>Channels whose name (when given), type (when given) and every given property match.</summary>
         public IList<ChannelRecord> FindChannels(string name, string dataSourceType, IDictionary<string, string> parameters)
         {
             lock (_gate)
@@ -206,7 +206,7 @@ namespace PlatformStub
                 return _channels.Where(c =>
                     (string.IsNullOrEmpty(name) || c.Name == name) &&
                     (string.IsNullOrEmpty(dataSourceType) || string.Equals(c.DataSourceType, dataSourceType, StringComparison.OrdinalIgnoreCase)) &&
-                    parameters.All(p => c.Params.TryGetValue(p.Key, out var v) && v == p.Value)).ToList();
+                    !parameters.Except(Properties(c)).Any()).ToList();
             }
         }
 
@@ -224,15 +224,19 @@ namespace PlatformStub
             lock (_gate)
             {
                 var entitySet = _entitySets.First(e => e.Id == c.EntitySetId);
-                var message = new ConnectionMessage
+                return new ConnectionMessage
                 {
                     Channel = c.Name, Status = "connected", DataSource = c.DataSource, DataSourceType = c.DataSourceType,
-                    Partition = entitySet.PartitionName, EntitySet = entitySet.Name, Params = { c.Params }
+                    Partition = entitySet.PartitionName, EntitySet = entitySet.Name, Params = { Properties(c) }
                 };
-                message.Params["entity-set-name"] = entitySet.Name;
-                message.Params["partition-name"] = entitySet.PartitionName;
-                return message;
             }
+        }
+
+        /// <summary>The channel's parameters with its entity set and partition, as a connection hands them out.</summary>
+        private Dictionary<string, string> Properties(ChannelRecord c)
+        {
+            var entitySet = _entitySets.First(e => e.Id == c.EntitySetId);
+            return new Dictionary<string, string>(c.Params) { ["entity-set-name"] = entitySet.Name, ["partition-name"] = entitySet.PartitionName };
         }
 
         #endregion

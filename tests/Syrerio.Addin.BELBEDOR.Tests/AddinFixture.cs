@@ -64,10 +64,10 @@ namespace Syrerio.Addin.BELBEDOR.Tests
         }
 
         /// <summary>A channel of the host project and viewpoint on the stand-in, as the channel manager makes them.</summary>
-        public PlatformState.ChannelRecord Channel(HostModel model, string name = null, PlatformServer server = null) =>
+        public PlatformState.ChannelRecord Channel(HostModel model, string name = null, PlatformServer server = null, Viewpoint viewpoint = null) =>
             (server ?? Server).State.AddChannel(name ?? "ch-" + Guid.NewGuid().ToString("N").Substring(0, 8), "Genesys", "GENESYS", new Dictionary<string, string>
             {
-                ["project"] = model.Project.Id.ToString(), ["viewpoint"] = model.Viewpoint.Id.ToString(), ["moduleNames"] = ""
+                ["project"] = model.Project.Id.ToString(), ["viewpoint"] = (viewpoint ?? model.Viewpoint).Id.ToString(), ["moduleNames"] = ""
             });
 
         /// <summary>Fails instead of hanging when the add-in never ends a task.</summary>

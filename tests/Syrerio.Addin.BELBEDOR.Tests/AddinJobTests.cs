@@ -96,6 +96,36 @@ namespace Syrerio.Addin.BELBEDOR.Tests
         }
 
         [Fact]
+        public async Task PublishToTwoChannelsOfAProject()
+        {
+            var model = await _f.LogIn();
+            var review = model.Project.AddViewpoint("Review").Include(model.Project.Schema.GetEntityDefinition(HostModel.Component));
+            var records = new[] { _f.Channel(model), _f.Channel(model, viewpoint: review) };
+            model.Add("Pump", 2.5);
+            model.Add("Motor", 4);
+
+            // The confirmation page reads each row's scope; Finish attaches and publishes each in turn.
+            var channels = await Injector.Instance.GetChannelListForProject();
+            foreach (var viewpoint in new[] { model.Viewpoint, review })
+            {
+                Injector.Instance.Package = model.Package;
+                Injector.Instance.Viewpoint = viewpoint;
+                Injector.Instance.GetScopeEntities();
+            }
+            Injector.Instance.Package = null;
+            Injector.Instance.PopulateNativeItemRepo();
+            foreach (var channel in channels)
+            {
+                Assert.True(await Injector.Instance.AttachToChannel(channel));
+                using (var source = new CancellationTokenSource())
+                    await AddinFixture.Within(Injector.Instance.Publish(source, model.Package, new List<IEntity> { model.Package }));
+                Assert.Empty(Injector.Instance.Errors);
+            }
+
+            Assert.All(records, r => Assert.Equal(2, r.Items.Count));
+        }
+
+        [Fact]
         public async Task ImportCreatesAndUpdatesHostEntities()
         {
             var source = await _f.LogIn();

@@ -166,6 +166,40 @@ namespace BELBEDOR.Tests.Jobs
             }
         }
 
+        /// <summary>Records which way the publish asked to synchronize.</summary>
+        private class AskedStrategy : IPublishStrategy
+        {
+            public string Asked;
+            public Ticket DoResetSync(Ticket ticket, PublishOptions opts) { Asked = "reset"; return ticket; }
+            public Ticket DoFullSync(Ticket ticket, PublishOptions opts, string commitId) { Asked = "full"; return ticket; }
+            public bool ShouldRetry(Ticket ticket) => false;
+            public int MaxAttempts() => 1;
+            public long GetDefaultRetryInMilliseconds() => 0;
+        }
+
+        [Fact]
+        public async Task Job5_PublishFromAnOldBase_AsksForFullSync()
+        {
+            var (alice, bob, name) = await TwoOnOneChannel();
+            using (alice) using (bob)
+            {
+                bob.Repository.Put(Docs(("m4", "M4", 4)));
+                await bob.Transport.ProvidePublishService().Publish();
+                alice.Repository.Put(Docs(("m2", "M2", 2)));
+                var strategy = new AskedStrategy();
+
+                var ticket = await alice.Transport.ProvidePublishService().Publish(null, strategy);
+
+                Assert.Equal(Operation.Status.Rejected, ticket.Status);
+                Assert.True(ticket.StatusCodeIs(Operation.StatusCode.RejectStaleData));
+                Assert.Equal("full", strategy.Asked);
+                Assert.Equal(3, _f.Server.State.MustGetChannel(name).Items.Count);
+                Assert.Equal(Operation.Status.Committed, (await alice.Transport.ProvideSynchronizeService().Synchronize()).Status);
+                Assert.Equal(new[] { "M2", "M4", "X", "Y" }, _f.Server.State.MustGetChannel(name).Items.Values
+                    .Select(e => e.ExternalItemBinV6?.ExternalName ?? e.ExternalItemBin.ExternalName).OrderBy(n => n));
+            }
+        }
+
         /// <summary>Checks each envelope against the local documents: a matching name passes.</summary>
         private class DocVerifier : IVerificationHandler
         {
@@ -197,6 +231,22 @@ namespace BELBEDOR.Tests.Jobs
                 Assert.All(audits, a => Assert.Equal("bob", (string)a["username"]));
                 Assert.Contains("Y", (string)audits[0]["remarks"]);
             }
+        }
+
+        [Fact]
+        public async Task Job6_VerifyAfterPublish()
+        {
+            var name = _f.NewChannel();
+            using var client = await Client.SignIn(_f);
+            client.Repository.Put(Docs(("a", "A", 1), ("b", "B", 2), ("c", "C", 3), ("d", "D", 4)));
+            await client.Connect(name);
+            await client.Transport.ProvidePublishService().Publish();
+
+            var ticket = await client.Transport.ProvideVerificationService().Verify(VerifyOptions.Default, new DocVerifier(client.Repository));
+
+            var audits = _f.Server.State.QueryAudits(new Dictionary<string, string> { ["trackingId"] = ticket.TrackingId, ["auditLevel"] = "level3" }, "remarks", "asc");
+            Assert.Equal(4, audits.Count);
+            Assert.All(audits, a => Assert.Equal("success", (string)a["status"]));
         }
 
         [Fact]
