@@ -27,8 +27,8 @@ namespace BELBEDOR.Persistence.Sqlite
             _tableName = tableName;
             _query = query;
             _orderByDirection = query.Reversed
-                ? SimpleSqlSelectBuilder.Direction.Desc
-                : SimpleSqlSelectBuilder.Direction.Asc;
+                ? SimpleSqlSelectBuilder.Direction.DESC
+                : SimpleSqlSelectBuilder.Direction.ASC;
             _lastKey = query.StartKey;
             _lastKeyInclusive = query.StartKeyInclusive;
         }
@@ -73,7 +73,7 @@ namespace BELBEDOR.Persistence.Sqlite
             {
                 // In descending order "after" means smaller keys, so the comparison flips with the
                 // direction.
-                var dir = _orderByDirection == SimpleSqlSelectBuilder.Direction.Asc ? ">" : "<";
+                var dir = _orderByDirection == SimpleSqlSelectBuilder.Direction.ASC ? ">" : "<";
                 var startOp = dir + (lastKeyInclusive ? "=" : "");
 
                 sql.Where($"key {startOp} ?", startKey);
@@ -83,7 +83,7 @@ namespace BELBEDOR.Persistence.Sqlite
             {
                 // The end bound is compared the opposite way to the start bound, so it caps the
                 // range in either direction.
-                var dir = _orderByDirection == SimpleSqlSelectBuilder.Direction.Asc ? "<" : ">";
+                var dir = _orderByDirection == SimpleSqlSelectBuilder.Direction.ASC ? "<" : ">";
                 var endOp = dir + (_query.EndKeyInclusive ? "=" : "");
 
                 sql.Where($"key {endOp} ?", _query.EndKey);

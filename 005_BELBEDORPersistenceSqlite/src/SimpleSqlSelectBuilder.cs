@@ -14,8 +14,8 @@ namespace BELBEDOR.Persistence.Sqlite
     {
         internal enum Direction
         {
-            Asc,
-            Desc
+            ASC,
+            DESC
         }
 
         private readonly List<string> _columns = new List<string>();
@@ -50,7 +50,7 @@ namespace BELBEDOR.Persistence.Sqlite
             return this;
         }
 
-        public SimpleSqlSelectBuilder OrderBy(string column, Direction direction = Direction.Asc)
+        public SimpleSqlSelectBuilder OrderBy(string column, Direction direction = Direction.ASC)
         {
             _orderBy = column ?? throw new ArgumentNullException(nameof(column));
             _direction = direction;

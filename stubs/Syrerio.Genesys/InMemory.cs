@@ -615,14 +615,6 @@ namespace Syrerio.Genesys.Client.InMemory
 
         public object GetParameterFieldValue(ParameterName name) => GetType().GetProperty(FieldName(name)).GetValue(this);
 
-        /// <summary>Binds the parameter to a source of the given kind.</summary>
-        public IBinding AddBinding(BindingSource source)
-        {
-            var binding = new ParameterBinding(this, source);
-            _bindings[source] = binding;
-            return binding;
-        }
-
         public bool HasSourceDesignBinding => _bindings.ContainsKey(BindingSource.Design);
         public bool HasSourceRequirementBinding => _bindings.ContainsKey(BindingSource.Requirement);
         public bool HasSourceVerificationBinding => _bindings.ContainsKey(BindingSource.Verification);

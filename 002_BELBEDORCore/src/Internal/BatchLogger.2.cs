@@ -1,0 +1,12 @@
+namespace BELBEDOR.Core.Internal
+{
+	/// <summary>
+	/// Tick is expected once per processed item and Done once when the batch ends.
+	/// </summary>
+	internal interface BatchLogger {
+
+		void Tick();
+
+		void Done();
+	}
+}
