@@ -118,12 +118,12 @@ namespace Syrerio.Addin.BELBEDOR.Tests
         public Viewpoint Viewpoint { get; }
         public Syrerio.Genesys.Client.IEntity Package { get; }
 
-        /// <summary>A component in the package with a mass; the package "packages" it.</summary>
-        public Syrerio.Genesys.Client.IEntity Add(string name, double mass)
+        /// <summary>A component in the package (the model's own unless another is named) with a mass; the package "packages" it.</summary>
+        public Syrerio.Genesys.Client.IEntity Add(string name, double mass, Syrerio.Genesys.Client.IEntity package = null)
         {
             var entity = Project.CreateEntity(Project.GetFolder(Component), name);
             entity.GetAttribute(Mass).SetValue(mass);
-            Project.CreateRelationship(Project.Schema.GetRelationDefinition(RelationDefinitionConstants.packages), Package, entity);
+            Project.CreateRelationship(Project.Schema.GetRelationDefinition(RelationDefinitionConstants.packages), package ?? Package, entity);
             return entity;
         }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using BELBEDOR.Core;
 using BELBEDOR.Grpc.Lifecycle;
 using BELBEDOR.Grpc.Lifecycle.Subscription;
 using PlatformStub;
@@ -99,30 +100,21 @@ namespace Syrerio.Addin.BELBEDOR.Tests
         public async Task PublishToTwoChannelsOfAProject()
         {
             var model = await _f.LogIn();
-            var review = model.Project.AddViewpoint("Review").Include(model.Project.Schema.GetEntityDefinition(HostModel.Component));
-            var records = new[] { _f.Channel(model), _f.Channel(model, viewpoint: review) };
-            model.Add("Pump", 2.5);
-            model.Add("Motor", 4);
-
-            // The confirmation page reads each row's scope; Finish attaches and publishes each in turn.
+            var power = model.Project.AddViewpoint("Power").Include(model.Project.Schema.GetEntityDefinition(HostModel.Component));
+            var propulsion = model.Project.CreateEntity(model.Project.GetFolder(EntityDefinitionConstants.DigitalThreadPackage), "Propulsion");
+            var records = new[] { _f.Channel(model), _f.Channel(model, viewpoint: power) };
+            model.Add("Battery Pack", 2.5);
+            model.Add("GPS Receiver", 0.1);
+            model.Add("ESC Quad", 0.4, propulsion);
             var channels = await Injector.Instance.GetChannelListForProject();
-            foreach (var viewpoint in new[] { model.Viewpoint, review })
-            {
-                Injector.Instance.Package = model.Package;
-                Injector.Instance.Viewpoint = viewpoint;
-                Injector.Instance.GetScopeEntities();
-            }
-            Injector.Instance.Package = null;
-            Injector.Instance.PopulateNativeItemRepo();
-            foreach (var channel in channels)
-            {
-                Assert.True(await Injector.Instance.AttachToChannel(channel));
-                using (var source = new CancellationTokenSource())
-                    await AddinFixture.Within(Injector.Instance.Publish(source, model.Package, new List<IEntity> { model.Package }));
-                Assert.Empty(Injector.Instance.Errors);
-            }
 
-            Assert.All(records, r => Assert.Equal(2, r.Items.Count));
+            var scopes = await Publish((channels.Single(c => c.Name == records[0].Name), model.Viewpoint, model.Package),
+                (channels.Single(c => c.Name == records[1].Name), power, propulsion));
+
+            var avionics = new[] { "Battery Pack", "GPS Receiver" };
+            Assert.Equal(new[] { avionics, new[] { "ESC Quad" } }, scopes);
+            Assert.Empty(Injector.Instance.Errors);
+            Assert.Equal(new[] { avionics, new[] { "ESC Quad" } }, records.Select(r => r.Items.Values.Select(i => i.ExternalItemBin?.ExternalName ?? i.ExternalItemBinV6?.ExternalName).OrderBy(n => n).ToArray()).ToList());
         }
 
         [Fact]
@@ -242,17 +234,34 @@ namespace Syrerio.Addin.BELBEDOR.Tests
             nodes.SelectMany(n => (n.Entity == null ? Enumerable.Empty<BELBEDORBaseClass>() : new[] { n.Entity }).Concat(Selected(n.Children)));
 
         /// <summary>The publish confirmation and Finish of the wizard for the model's package.</summary>
-        private static async Task Publish(HostModel model)
+        private static async Task Publish(HostModel model) =>
+            await Publish(((await Injector.Instance.GetChannelListForProject()).Single(), model.Viewpoint, model.Package));
+
+        /// <summary>The confirmation page reads each row's scope; Finish attaches and publishes each channel's rows in turn.</summary>
+        /// <returns>the names in each row's scope</returns>
+        private static async Task<List<string[]>> Publish(params (Channel Channel, IViewpoint Viewpoint, IEntity Package)[] rows)
         {
-            var channel = (await Injector.Instance.GetChannelListForProject()).Single();
-            Injector.Instance.Package = model.Package;
-            Injector.Instance.Viewpoint = model.Viewpoint;
-            Injector.Instance.GetScopeEntities();
+            var scopes = new List<string[]>();
+            foreach (var c in rows)
+            {
+                Injector.Instance.Package = c.Package;
+                Injector.Instance.Viewpoint = c.Viewpoint;
+                scopes.Add(Injector.Instance.GetScopeEntities().Select(e => e.Name).OrderBy(n => n).ToArray());
+            }
             Injector.Instance.Package = null;
             Injector.Instance.PopulateNativeItemRepo();
-            Assert.True(await Injector.Instance.AttachToChannel(channel));
-            using (var source = new CancellationTokenSource())
-                await AddinFixture.Within(Injector.Instance.Publish(source, model.Package, new List<IEntity> { model.Package }));
+            foreach (var channelGroup in rows.GroupBy(c => c.Channel.Name))
+            {
+                Assert.True(await Injector.Instance.AttachToChannel(channelGroup.First().Channel));
+                using (var source = new CancellationTokenSource())
+                {
+                    var package = channelGroup.First().Package;
+                    Injector.Instance.Package = package;
+                    Injector.Instance.Viewpoint = channelGroup.First().Viewpoint;
+                    await AddinFixture.Within(Injector.Instance.Publish(source, package, channelGroup.Select(p => p.Package).ToList()));
+                }
+            }
+            return scopes;
         }
     }
 }

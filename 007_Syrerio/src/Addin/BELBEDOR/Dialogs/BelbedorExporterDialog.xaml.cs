@@ -262,6 +262,8 @@ namespace Syrerio.Addin.BELBEDOR.Dialogs
                                     using (var source = new System.Threading.CancellationTokenSource())
                                     {
                                         var package = channelGroup.First().Package.Entity;
+                                        Injector.Instance.Package = package;
+                                        Injector.Instance.Viewpoint = channelGroup.First().Viewpoint;
                                         await Injector.Instance.Publish(source, package, channelGroup.Select(p => p.Package.Entity).ToList());
                                     }
 

@@ -45,6 +45,8 @@ namespace Syrerio.Genesys.Connector.PrireVex.Api
       public void SetViewpoint(IViewpoint viewpoint)
       {
          CurrentViewpoint = viewpoint;
+         m_viewpointResult = null;
+         m_containedEntities = m_contextEntities = m_allEntities = null;
 
          // These properties must be set before GetPropertyValue is used, since ChannelProperties
          // stays null until a viewpoint is chosen.
@@ -72,6 +74,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Api
       public void SetCurrentPackage(IEntity package)
       {
          CurrentPackage = package;
+         m_containedEntities = m_contextEntities = m_allEntities = null;
       }
 
       public void SetSubscriptionsForChannel(BELBEDOR.Core.Channel channel, List<BELBEDORSubscription> subscriptions)
@@ -128,8 +131,8 @@ namespace Syrerio.Genesys.Connector.PrireVex.Api
       }
 
       /// <summary>
-      /// Cached on first use; changing the viewpoint, package or IncludeContextEntities afterwards
-      /// does not refresh it.
+      /// Cached on first use; setting the viewpoint or package drops the cache, changing
+      /// IncludeContextEntities afterwards does not.
       /// </summary>
       public HashSet<IEntity> AllEntities
       {
@@ -277,7 +280,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Api
       }
 
       /// <summary>
-      /// Runs the viewpoint once and caches the result; null while no viewpoint is set.
+      /// Runs the viewpoint once per SetViewpoint and caches the result; null while no viewpoint is set.
       /// </summary>
       public IViewpointResult ViewpointResults
       {

@@ -1445,9 +1445,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                 {
                     await Task.Yield();
                     AddRelation(entity, project, entities);
-                    // The counter runs over all entities but the total counts non-parameter ones
-                    // only, so the shown count can go above the total.
-                    SetState(BELBEDORInjectorState.ImportProcessRelations, ++curCount, nonParamEntities.Count(), _projectProvider.Get().CurrentPackage?.Name);
+                    SetState(BELBEDORInjectorState.ImportProcessRelations, ++curCount, entities.Count, _projectProvider.Get().CurrentPackage?.Name);
                 }
 				
                 AddAllSubscriptions(entities);
