@@ -35,7 +35,7 @@ namespace PlatformStub
             settings = settings ?? PlatformSettings.Load();
             if (users != null) settings.Users = users.Select(u => new UserSetting { Username = u.Key, Password = u.Value }).ToList();
             State = new PlatformState(settings);
-            HttpPort = httpPort == 0 ? FreePort() : httpPort;
+            HttpPort = httpPort;
 
             var auth = new AuthInterceptor(State);
             _grpc = new Server
@@ -55,7 +55,7 @@ namespace PlatformStub
 
         public PlatformState State { get; }
 
-        public int HttpPort { get; }
+        public int HttpPort { get; private set; }
 
         public int GrpcPort => _grpc.Ports.First().BoundPort;
 
@@ -66,9 +66,10 @@ namespace PlatformStub
 
         public PlatformServer Start()
         {
-            _grpc.Start();
+            if (HttpPort == 0) HttpPort = FreePort();
             _rest = new RestServer(State, HttpPort, () => GrpcPort);
             _rest.Start();
+            _grpc.Start();
             return this;
         }
 
