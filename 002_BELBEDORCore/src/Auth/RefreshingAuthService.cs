@@ -44,7 +44,7 @@ namespace BELBEDOR.Core.Auth
         /// </summary>
         public async Task<string> GetFreshTokenAsync()
         {
-            if (Holder.HasTokenExpired())
+            if (Holder != null && Holder.HasTokenExpired())
             {
                 // A failed refresh can leave Holder null, which the null-conditional below allows.
                 Holder = await RefreshToken(Holder.RefreshToken);
@@ -60,14 +60,21 @@ namespace BELBEDOR.Core.Auth
         /// <param name="state">Timer callback argument (unused)</param>
         private async void RefreshTokenTask(object state)
         {
-            int untilExpires = Holder.UntilAccessTokenExpires();
-            logger.Info("Testing access token expiry. Access token expires in {0} seconds", untilExpires);
-            // if _accessExpiresWithin is zero it will only refresh when the token expires
-            if (Holder.UntilAccessTokenExpires() <= _accessExpiresWithin)
+            try
             {
-                logger.Info("Access token within expiry window of {0} seconds. Refreshing access token",
-                    _accessExpiresWithin);
-                Holder = await RefreshToken(Holder.RefreshToken);
+                int untilExpires = Holder.UntilAccessTokenExpires();
+                logger.Info("Testing access token expiry. Access token expires in {0} seconds", untilExpires);
+                // if _accessExpiresWithin is zero it will only refresh when the token expires
+                if (Holder.UntilAccessTokenExpires() <= _accessExpiresWithin)
+                {
+                    logger.Info("Access token within expiry window of {0} seconds. Refreshing access token",
+                        _accessExpiresWithin);
+                    Holder = await RefreshToken(Holder.RefreshToken);
+                }
+            }
+            catch (System.Exception e)
+            {
+                logger.Error(e, "Access token refresh check failed");
             }
         }
 
