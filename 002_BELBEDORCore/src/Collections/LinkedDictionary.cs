@@ -120,6 +120,6 @@ namespace BELBEDOR.Core.Collections
         /// </summary>
         public ICollection<TKey> Keys => _backing.Keys.OfType<TKey>().ToList();
 
-        public ICollection<TValue> Values => _backing.Values.OfType<TValue>().ToList();
+        public ICollection<TValue> Values => _backing.Values.Cast<TValue>().ToList();
     }
 }
