@@ -122,7 +122,6 @@ public record Item : Address
             // Only the number of shapes feeds the hash, so items whose shapes differ only in
             // content land in the same bucket.
             hashCode = (hashCode * 397) ^ _shapes.Count;
-            hashCode = (hashCode * 397) ^ CorrelationId.GetHashCode();
             return hashCode;
         }
     }

@@ -109,6 +109,12 @@ namespace BELBEDOR.Tests.Core
         }
 
         [Fact]
+        public void EqualItemsHashAlike()
+        {
+            Assert.Contains(Samples.Item(Samples.Changes["correlation id"]), new HashSet<Item> { Samples.Item() });
+        }
+
+        [Fact]
         public void SerializerKeepsWholeItem()
         {
             var item = Samples.Item(b =>
