@@ -91,7 +91,6 @@ public record Shape
     {
         int hash = _shapeId.GetHashCode();
         hash = hash * 397 ^ _shapeType.GetHashCode();
-        hash = hash * 397 ^ _order;
         hash = hash * 397 ^ _attributes.DictHashCode();
         hash = hash * 397 ^ _relations.Count;
         return hash;

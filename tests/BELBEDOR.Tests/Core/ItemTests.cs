@@ -109,9 +109,10 @@ namespace BELBEDOR.Tests.Core
         }
 
         [Fact]
-        public void EqualItemsHashAlike()
+        public void EqualItemsAndShapesHashAlike()
         {
             Assert.Contains(Samples.Item(Samples.Changes["correlation id"]), new HashSet<Item> { Samples.Item() });
+            Assert.Contains(Samples.Item(Samples.Changes["shape order"]).ShapesById["main"], Samples.Item().Shapes.ToHashSet());
         }
 
         [Fact]
