@@ -54,5 +54,11 @@ namespace BELBEDOR.Core.Enumerator
         }
 
         public new T Current => _delegate.Current;
+
+        public new bool MoveNext()
+        {
+            base.MoveNext();
+            return _delegate.MoveNext();
+        }
     }
 }
