@@ -18,7 +18,7 @@ namespace BELBEDOR.Core.Locator
         /// TypedItemLocator can be constructed from a Dictionary containing __belbedor_item_type.
         /// </summary>
         public TypedItemLocator(IDictionary<string, string> dictionary, string type)
-            : base(ImmutableDictionary.CreateRange(dictionary).Add(BelbedorItemType, Preconditions.CheckNotNull(type, "Argument can't be null")))
+            : base(ImmutableDictionary.CreateRange(dictionary).SetItem(BelbedorItemType, Preconditions.CheckNotNull(type, "Argument can't be null")))
         {
         }
 
@@ -58,8 +58,8 @@ namespace BELBEDOR.Core.Locator
             string type;
             if (locator.TryGetValue(BelbedorItemType, out type))
             {
-                // The constructor adds the item type key a second time; ImmutableDictionary.Add
-                // accepts this only because the value read here is the same.
+                // The constructor sets the item type key a second time; ImmutableDictionary.SetItem
+                // replaces the existing value with the same value read here.
                 return Optional<TypedItemLocator>.Of(new TypedItemLocator(locator, type));
             }
             return Optional<TypedItemLocator>.Empty();

@@ -49,6 +49,7 @@ namespace BELBEDOR.Tests.Core
             var parsed = TypedItemLocator.Of(typed.AsDictionary());
             Assert.Equal(("Part", typed), (parsed.GetType(), (ItemLocator)parsed));
             Assert.Equal(new[] { "id" }, LocatorCleaner.Clean(parsed).Keys);
+            Assert.Equal("Valve", typed.WithType("Valve").GetType());
 
             Assert.True(TypedItemLocator.TryOf(ItemLocator.FromDict(Dict("id", "1")).Dictionary).IsEmpty);
             Assert.True(TypedItemLocator.TryOf(Dict("id", "1", "__belbedor_type", "link", "__belbedor_item_type", "Part")).IsEmpty);
