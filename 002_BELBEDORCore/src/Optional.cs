@@ -62,9 +62,14 @@ namespace BELBEDOR.Core
         /// </summary>
         public T Get()
         {
-            // Checks the stored value, not IsPresent: an empty Optional of a value type returns
-            // default(T), such as 0, without throwing.
-            return Preconditions.CheckNotNull(_value);
+            // Checks IsPresent, so an empty Optional of a value type throws rather than returning
+            // default(T), such as 0.
+            if (IsEmpty)
+            {
+                throw new ArgumentNullException(nameof(_value));
+            }
+
+            return _value;
         }
 
         public T OrElseThrow(Exception exception)
