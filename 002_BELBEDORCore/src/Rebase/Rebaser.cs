@@ -233,7 +233,7 @@ namespace BELBEDOR.Core.Rebase
             diffActions.AddRange(_itemDiffer.Diff(localItem, oldItem));
             diffActions.AddRange(_itemDiffer.Diff(oldItem, localItemOverride));
 
-            return _itemDiffer.Apply(oldItem, diffActions);
+            return _itemDiffer.Apply(localItem, diffActions);
         }
 
         private void DumpTraceIfEnabled()

@@ -124,5 +124,21 @@ namespace BELBEDOR.Tests.Core
                 Assert.Equal("valve", tracker.Find(merged).ShapesById["main"].Attributes["name"].Plain);
             }
         }
+
+        [Fact]
+        public void RebaserRevertsTheLocalItemToItsOverride()
+        {
+            var store = new InMemoryStore();
+            var tracker = new LocalChangesTrackerImpl(store.Bucket("local-changes"));
+            // An earlier merge left the local item with a size that the item it overrides never had.
+            var local = Samples.Item(Samples.Changes["property added"], name: "valve");
+            tracker.TrackChange(Item(name: "valve"), local);
+            var rebaser = new Rebaser(Bucket(store, "base", Item()), Bucket(store, "local", local), Bucket(store, "remote", Item(count: 4)), tracker);
+
+            var reverted = Assert.Single(rebaser.ModifiedItems(Strategies["yours"]));
+
+            Assert.Equal("1:UPDATE:valve:3", Summary(reverted));
+            Assert.Equal(Action.REMOVE, reverted.ShapesById["extra"].Attributes["size"].Action);
+        }
     }
 }
