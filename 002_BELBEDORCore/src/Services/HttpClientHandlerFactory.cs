@@ -65,6 +65,11 @@ namespace BELBEDOR.Core.Services
                     return true;
                 }
 
+                if ((sslPolicyErrors & System.Net.Security.SslPolicyErrors.RemoteCertificateNameMismatch) != 0)
+                {
+                    return false;
+                }
+
                 if (certificate == null)
                 {
                     return false;
