@@ -186,7 +186,9 @@ namespace BELBEDOR.Core.Services
             // empty.
             var builder = ApplyFromException(response.Exception, new AuditRequest
             {
-                Status = AsOperationStatus(response.Status),
+                Status = response.Exception != null
+                    ? Operation.Status.Unready
+                    : AsOperationStatus(response.Status),
                 Channel = opts.Channel.Name,
                 Operation = opts.Operation,
                 Intent = opts.Intent,
@@ -252,8 +254,8 @@ namespace BELBEDOR.Core.Services
         }
 
         /// <summary>
-        /// Any status other than ready or unready throws, including the unset status of a response
-        /// built from an exception.
+        /// Any status other than ready or unready throws. A response built from an exception is
+        /// audited as unready without coming here.
         /// </summary>
         private static Operation.Status AsOperationStatus(ReadyStatus responseStatus) =>
             responseStatus switch
