@@ -202,7 +202,7 @@ namespace BELBEDOR.Core.Services
             // Create a temporary container with the specific auth service (a simple child container won't be enough to
             // override an already registered service since we would be using a Singleton
 
-            IContainer container = RegisterShutdownHook(_container.CreateChild(null, null, false));
+            IContainer container = RegisterShutdownHook(CreateChildContainer());
             // Registered only in this child, so each REST factory resolves its own token provider
             // while sharing the parent's singletons.
             container.RegisterInstance(tokenProvider);
