@@ -105,12 +105,11 @@ namespace BELBEDOR.Core.Transport.Internal.Items {
         }
 
         /// <summary>
-        /// Enumeration follows the envelopes' own order, not the ordered ID list, and strips
-        /// removed parts from each item.
+        /// Enumeration follows the ordered ID list, resolving each ID through the envelopes, and
+        /// strips removed parts from each item.
         /// </summary>
         public IEnumerator<ItemEnvelope> GetEnumerator() {
-            return _envelopes.Where(envelope => envelope.Item.Action != BELBEDOR.Core.Dto.Action.REMOVE)
-                .Select(StripRemove)
+            return _correlationIds.Select(id => StripRemove(_envelopes.ByCorrelationId(id)))
                 .GetEnumerator();
         }
 
