@@ -52,7 +52,7 @@ namespace BELBEDOR.Core.Transport.Internal.Items.Store.Item
             // Captured now, so the version written at commit is that of the mapper this store was
             // created with.
             _version = protoMapper.Version;
-            _start = default(DateTime);
+            _start = DateTime.UtcNow;
 
             _itemsDraftsBucket = store.Bucket(BucketNames.ItemDrafts(_channelName));
             _itemsCacheBucketName = BucketNames.ItemsCache(_channelName);
