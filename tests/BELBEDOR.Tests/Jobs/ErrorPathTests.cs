@@ -44,18 +44,18 @@ namespace BELBEDOR.Tests.Jobs
             publisher.Repository.Put(new Doc { Id = "a", Name = "Alpha" });
             await publisher.Connect(name);
             await reader.Connect(name);
-            await publisher.Transport.ProvidePublishService().Publish();
+            var published = await publisher.Transport.ProvidePublishService().Publish();
 
             var response = await reader.Transport.ProvideRefreshService().Refresh("no-such-commit");
 
             Assert.Equal(Operation.Status.Rejected, response.Ticket.Status);
             Assert.Contains("no-such-commit", response.Ticket.Remarks);
             Assert.Equal("Alpha", reader.Repository.Docs["a"].Name);
-            Assert.Null(await reader.Services.ProvideCommitStore().Get(name));
+            Assert.Equal(published.CommitId, await reader.Services.ProvideCommitStore().Get(name));
 
             var publish = await reader.Transport.ProvidePublishService().Publish("no-such-commit");
             Assert.Equal(Operation.Status.Rejected, publish.Status);
-            Assert.Null(await reader.Services.ProvideCommitStore().Get(name));
+            Assert.Equal(published.CommitId, await reader.Services.ProvideCommitStore().Get(name));
         }
 
         [Fact]

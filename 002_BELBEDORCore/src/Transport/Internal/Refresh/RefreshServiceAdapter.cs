@@ -89,6 +89,7 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
         {
             //connect
             var channel = _connectService.MustConnect(opts.Channel);
+            opts = opts.WithChannel(channel);
 
             //fetch latest commitId
             var latestCommitId = await _commitStore.Get(channel.Name);
@@ -245,7 +246,13 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
                 logger.Debug("refresh: need to do reset refresh");
                 // A reset refresh uses an empty commit id to refetch everything; the retry
                 // decision below still applies afterwards.
-                _ = await _refreshService.Refresh("", opts);
+                var resetResponse = await _refreshService.Refresh("", opts);
+                var resetCommitId = resetResponse.GetCommitIdOrDefault("");
+                if (!string.IsNullOrEmpty(resetCommitId))
+                {
+                    await _commitStore.Save(opts.MustGetChannel().Name, resetCommitId);
+                    commitId = resetCommitId;
+                }
             }
 
             //check retry
