@@ -103,8 +103,8 @@ namespace Syrerio.Addin.BELBEDOR.Controls.GenerateSubmodel
         }
 
         /// <summary>
-        /// Starts empty on each instance. AddCommitId before any GetLatestCommit rebuilds CommitIds
-        /// from this dictionary alone, so entries already stored are dropped from the saved string.
+        /// Starts empty on each instance. AddCommitId and GetLatestCommit reload it from CommitIds
+        /// before use, so entries already stored are kept in the saved string.
         /// </summary>
         private Dictionary<string, string> _commitIdDictionary = new Dictionary<string, string>();
 
@@ -178,6 +178,7 @@ namespace Syrerio.Addin.BELBEDOR.Controls.GenerateSubmodel
         { 
             if (!string.IsNullOrEmpty(key))
             {
+                _commitIdDictionary = ConvertToDictionary();
                 _commitIdDictionary[key] = commitId;
                 CommitIds = ConvertCommitDictToString();
                 Save();
