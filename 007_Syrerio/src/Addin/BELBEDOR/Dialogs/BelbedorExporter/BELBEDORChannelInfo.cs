@@ -155,7 +155,7 @@ namespace Syrerio.Addin.BELBEDOR.Dialogs.BelbedorExporter
             {
                 // Authoritative subscriptions offer non-DT packages, and all others offer DT
                 // packages.
-                if (Subscription.IsAuthoritative)
+                if (Subscription?.IsAuthoritative == true)
                 {
                     return BELBEDORProjectData.NonDTPackages;
                 }
