@@ -292,9 +292,11 @@ namespace Syrerio.Addin.BELBEDOR.Dialogs
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     isSuccessfull = false;
+                    ExceptionHandler.HandleExpectedException(ex.Message,
+                        ConnectorPrireVexStrings.CoreProjectCommands_Text_DigitalThread, this);
                 }
             }
             else
@@ -326,12 +328,12 @@ namespace Syrerio.Addin.BELBEDOR.Dialogs
                 }
             }
 
-            // Both handlers are detached after every run, whether it succeeded or not. This
-            // prevents further step changes or a second finish from running this logic again.
-            Wizard.WizardStepChange -= OnWizardStepChanged;
-            Wizard.WizardFinished -= OnWizardFinished;
+            // Both handlers are detached after a successful run. This prevents further step
+            // changes or a second finish from running this logic again.
             if (isSuccessfull)
             {
+                Wizard.WizardStepChange -= OnWizardStepChanged;
+                Wizard.WizardFinished -= OnWizardFinished;
                 ShowResultDialog();
             }
         }
