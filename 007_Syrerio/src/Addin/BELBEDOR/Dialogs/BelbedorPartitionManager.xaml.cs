@@ -296,6 +296,11 @@ namespace Syrerio.Addin.BELBEDOR.Dialogs
             {
                 proceed = MessageBox.Show(Window.GetWindow(this), $"Issue detected with Channel or Subscripton update.  Review logs for details.\r\n\r\n{string.Join("\r\n", results.Item2)}\r\n\r\nWould you like to disable this Subscription locally from another upgrade?",
                                         "BELBEDOR Upgrade", MessageBoxButton.YesNo).Equals(MessageBoxResult.Yes);
+                if (proceed)
+                {
+                    _UserSettings.SetChannelWasUpgraded(selectedChannel.ChannelName, selectedChannel.SubscriptionName, _Project.Id);
+                    await PopulateTable();
+                }
             }
             // Each upgraded subscription is recorded in settings, then the table is rebuilt so
             // those rows stop offering Upgrade.
