@@ -30,11 +30,10 @@ namespace Syrerio.Genesys.Connector.PrireVex.Api.Repository
 
       public void truncate()
       {
-         // Each cached store is cast to the BELBEDORBaseClass store, so a store for any other item type
-         // throws InvalidCastException here.
+         // Each cached store is truncated through its own runtime type, whatever its item type.
          foreach (var api in cache.Values)
          {
-            ((PersistenceApi<BELBEDORBaseClass>)api).Truncate();
+            api.GetType().GetMethod("Truncate", Type.EmptyTypes).Invoke(api, null);
          }
       }
    }
