@@ -53,13 +53,13 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Publish
             {
 
                 PublishOptions options = new PublishOptions();
+                _commitId = null;
 
                 // The commit id and the options are not passed to the service.
                 Ticket ticket = await _publishService.Publish();
                 listener.SetState(BELBEDORInjectorState.AwaitingPublishConfirmation);
                 await checkCommit(ticket);
-                // Commit id set by polling; it stays null or the previous value when polling stops
-                // on cancellation.
+                // Commit id set by polling; it stays null when polling stops on cancellation.
                 listener.OnDone(_commitId);
             }
             catch (Exception e)
