@@ -30,7 +30,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Refresh
         private readonly DoActionAfterAttached _doActionAfterAttached;
         private readonly AuditService _auditService;
         /// <summary>
-        /// Never assigned, so it stays at the default token, which is never cancelled.
+        /// Set from the token passed to execute.
         /// </summary>
         private CancellationToken _token;
 
@@ -43,6 +43,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Refresh
 
         public void execute(Project project, IRefreshActionListener listener, CancellationToken token)
         {
+            _token = token;
             _doActionAfterAttached.execute(project, (p) => {
                 Task.Factory.StartNew(() => DoSynchronize(listener, p.ExportCommitId), token);
             }, token);
