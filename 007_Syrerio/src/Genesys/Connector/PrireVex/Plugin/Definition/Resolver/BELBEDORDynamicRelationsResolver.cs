@@ -44,8 +44,8 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Definition.Resolver
         }
 
         /// <summary>
-        /// Adds one relation for every target that the target resolver reports as present, so a
-        /// definition with two present targets yields two relations of the same name.
+        /// Adds one relation for each definition that has at least one target the target resolver
+        /// reports as present, so each name appears once however many targets are present.
         /// </summary>
         public IList<IRelation<T>> Resolve(ShapeId shape, IDictionary<string, RelationDefinition> relationDefinitions, TargetResolver targetResolver)
         {
@@ -62,6 +62,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Definition.Resolver
                     if (!targetResolver(target).IsPresent)
                         continue;
                     shapeRelations.Add(new Relation<T, T>(name, new ReferenceManager<T, T>(name)));
+                    break;
                 }
             }
             return shapeRelations;
