@@ -97,6 +97,22 @@ namespace Syrerio.Addin.BELBEDOR.Tests
         }
 
         [Fact]
+        public async Task PublishPassesOverACrossProjectEntity()
+        {
+            var model = await _f.LogIn();
+            var record = _f.Channel(model);
+            model.Package.GetAttribute(BELBEDORConstants.PackageSBEid).SetValue("thread");
+            model.Add("Pump", 2.5);
+            var shared = (Syrerio.Genesys.Client.InMemory.Entity)model.Add("Shared", 1);
+            shared.IsCrossProject = true;
+            shared.GetAttribute(BELBEDORConstants.GenesysSBEid).SetValue("shared-id");
+            await Publish(model);
+
+            Assert.Equal(string.Format(ConnectorPrireVexStrings.BelbedorImport_Error_CrossProjectEntitiesUnsupported, "Shared"), Injector.Instance.Errors.Single());
+            Assert.Equal(new[] { "Pump" }, record.Items.Values.Select(i => i.ExternalItemBin?.ExternalName ?? i.ExternalItemBinV6?.ExternalName));
+        }
+
+        [Fact]
         public async Task PublishToTwoChannelsOfAProject()
         {
             var model = await _f.LogIn();

@@ -483,8 +483,9 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                     );
                 }
                 catch (Exception ex) {
-                    // A failure of the upgrade call itself is returned in the error list but
-                    // leaves wasSuccessful unchanged.
+                    // A failure of the upgrade call itself is returned in the error list and
+                    // clears wasSuccessful.
+                    wasSuccessful = false;
                     errors.Add(ex.Message);
                     Logger.LogException(ex, LogCategory.Plugin);
                 }
@@ -656,6 +657,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
             public async Task CommitEntities(List<BELBEDORBaseClass> entities = null, Action<string> updateBusybox = null)
             {
                 _updateBusybox = updateBusybox;
+                entities = entities ?? _nativeItemRepository.GetNewEntities().Cast<BELBEDORBaseClass>().ToList();
                 await ImportEntities(entities);
                 UpdateSubscriptions();
                 _nativeItemRepository.ClearPendingEntities(false);
@@ -770,6 +772,10 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                         continue; //shouldn't happen but can't do anything otherwise
                     }
                     var belbedorEnt = belbedorEntities.Where(s => s.Identity.Key.Equals(dtId)).FirstOrDefault();
+                    if (null == belbedorEnt)
+                    {
+                        continue;
+                    }
                     retVal.Add(SubscriptionMapping.Create(belbedorEnt.Identity, selectedItems.GetValueString(), selectedItems.GetValueString()));
                  
                     //The parameters aren't in the digital thread package
@@ -1356,10 +1362,9 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                 
             private static string ConvertDate(DateTime date)
             {
-                // Keeps the part before 'T' of the UTC round-trip form. The date is taken after
-                // the shift to UTC, so a local time near midnight can land on the neighbouring
-                // day.
-                return date.ToUniversalTime().ToString("o", CultureInfo.InvariantCulture).Split(new[] { 'T' })[0];
+                // Keeps the part before 'T' of the round-trip form. The date is taken as given,
+                // with no shift to UTC, so a date-only value keeps its day.
+                return date.ToString("o", CultureInfo.InvariantCulture).Split(new[] { 'T' })[0];
             }
 
             private static string ConvertDateTime(DateTime dateTime)
@@ -1743,49 +1748,54 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                     // step can find the entity even if a later step fails.
                     entity.Identity.CurrentGENESYSId = newEntity.Id;
                     newEntity.BeginEdit();
-
-                    newEntity.GetAttribute(Constants.BELBEDORConstants.GenesysSBEid)?.SetValue(entity.Identity.Key);
-
-                    if (entity.Properties.Any())
+                    try
                     {
-                        HashSet<string> usedBelbedorProperties = new HashSet<string>();
-                        // Requirements take "stakeholder" and "belbedorDoorsID" first, so the attribute
-                        // and property mapping below never sees them.
-                        if (folder.Id.Equals(Syrerio.Genesys.Common.EntityDefinitionConstants.Requirement))
+                        newEntity.GetAttribute(Constants.BELBEDORConstants.GenesysSBEid)?.SetValue(entity.Identity.Key);
+
+                        if (entity.Properties.Any())
                         {
-                            NonIsoTransform(newEntity, entity, usedBelbedorProperties);
-                            if (entity.Properties.ContainsKey("belbedorDoorsID"))
+                            HashSet<string> usedBelbedorProperties = new HashSet<string>();
+                            // Requirements take "stakeholder" and "belbedorDoorsID" first, so the attribute
+                            // and property mapping below never sees them.
+                            if (folder.Id.Equals(Syrerio.Genesys.Common.EntityDefinitionConstants.Requirement))
                             {
-                                newEntity.GetAttribute(Constants.BELBEDORConstants.BelbedorDoorsGuid)?.SetValue(entity.Properties["belbedorDoorsID"].Plain);
-                                usedBelbedorProperties.Add("belbedorDoorsID");
+                                NonIsoTransform(newEntity, entity, usedBelbedorProperties);
+                                if (entity.Properties.ContainsKey("belbedorDoorsID"))
+                                {
+                                    newEntity.GetAttribute(Constants.BELBEDORConstants.BelbedorDoorsGuid)?.SetValue(entity.Properties["belbedorDoorsID"].Plain);
+                                    usedBelbedorProperties.Add("belbedorDoorsID");
+                                }
+                            }
+                            // Attributes are mapped before properties. A key taken by one step is
+                            // skipped by the next, and keys taken by neither are reported as unmapped.
+                            UpdateAttributes(newEntity, entity, usedBelbedorProperties);
+                            UpdateProperties(newEntity, entity, usedBelbedorProperties);
+                            foreach (var belbedorProp in entity.Properties)
+                            {
+                                if (!usedBelbedorProperties.Contains(belbedorProp.Key))
+                                    AddImportConflictMessage(
+                                        string.Format(
+                                            Syrerio.Addin.BELBEDOR.Resources.ConnectorPrireVexStrings.BelbedorImport_Error_UnableToMapPropertyOrAttributeForEntity,
+                                            belbedorProp.Key, entity.Identity.Name, newEntity.DisplayName
+                                        ));
                             }
                         }
-                        // Attributes are mapped before properties. A key taken by one step is
-                        // skipped by the next, and keys taken by neither are reported as unmapped.
-                        UpdateAttributes(newEntity, entity, usedBelbedorProperties);
-                        UpdateProperties(newEntity, entity, usedBelbedorProperties);
-                        foreach (var belbedorProp in entity.Properties)
+                        var errArr = UpdateParameters(newEntity, entity, entities);
+                        foreach (var a in errArr)
                         {
-                            if (!usedBelbedorProperties.Contains(belbedorProp.Key))
-                                AddImportConflictMessage(
-                                    string.Format(
-                                        Syrerio.Addin.BELBEDOR.Resources.ConnectorPrireVexStrings.BelbedorImport_Error_UnableToMapPropertyOrAttributeForEntity,
-                                        belbedorProp.Key, entity.Identity.Name, newEntity.DisplayName
-                                    ));
+                            AddImportConflictMessage(
+                               string.Format(
+                                   Syrerio.Addin.BELBEDOR.Resources.ConnectorPrireVexStrings.BelbedorImport_Error_UnableToMapParameterForEntity,
+                                   a, entity.ShapeId, newEntity.DisplayName
+                               ));
                         }
                     }
-                    var errArr = UpdateParameters(newEntity, entity, entities);
-                    foreach (var a in errArr)
+                    finally
                     {
-                        AddImportConflictMessage(
-                           string.Format(
-                               Syrerio.Addin.BELBEDOR.Resources.ConnectorPrireVexStrings.BelbedorImport_Error_UnableToMapParameterForEntity,
-                               a, entity.ShapeId, newEntity.DisplayName
-                           ));
+                        // EndEdit runs even if a step above throws; the exception becomes an
+                        // import conflict.
+                        newEntity.EndEdit();
                     }
-                    // If a step above throws, EndEdit is not reached; the exception becomes an
-                    // import conflict.
-                    newEntity.EndEdit();
                 }
                 catch (Exception ecp)
                 {
