@@ -138,9 +138,9 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Repository
             {
                 var subName = subscriptionName;
                 var ep = subscriptionName.Replace("_", ".");
-                // An equal-length prefix does not reach here, because the equal case returned
-                // earlier. An IndexOf of 0 alone does not prove a strict prefix.
-                result = ep.IndexOf(mapperName) == 0 && '.' == ep[mapperName.Length];
+                // A name that equals the mapper only once underscores are read as dots is no
+                // strict prefix. An IndexOf of 0 alone does not prove a strict prefix.
+                result = ep.Length > mapperName.Length && ep.IndexOf(mapperName) == 0 && '.' == ep[mapperName.Length];
                 if (!result)
                 {
                     result = mapperName.IndexOf(subName) == 0 && '.' == mapperName[subName.Length];
@@ -201,7 +201,11 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Repository
             try
             {
                 E found = _repository.Find(locator.Get("genesysId"));
-                if (found != null) _repository.Remove(found);
+                if (found != null)
+                {
+                    _repository.Remove(found);
+                    _deleteEntites.Add(found);
+                }
             }
             catch (Exception e)
             {
