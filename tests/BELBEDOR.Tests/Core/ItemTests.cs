@@ -109,6 +109,13 @@ namespace BELBEDOR.Tests.Core
         }
 
         [Fact]
+        public void EqualItemsAndShapesHashAlike()
+        {
+            Assert.Contains(Samples.Item(Samples.Changes["correlation id"]), new HashSet<Item> { Samples.Item() });
+            Assert.Contains(Samples.Item(Samples.Changes["shape order"]).ShapesById["main"], Samples.Item().Shapes.ToHashSet());
+        }
+
+        [Fact]
         public void SerializerKeepsWholeItem()
         {
             var item = Samples.Item(b =>
