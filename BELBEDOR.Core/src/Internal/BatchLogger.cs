@@ -1,9 +1,10 @@
 namespace BELBEDOR.Core.Internal
 {
     /// <summary>
-    /// Reports progress through a long run: Tick once per item, Done once at the end.
+    /// Reports progress through a long run. Tick is expected once per processed item and Done once
+    /// when the batch ends.
     /// </summary>
-    interface BatchLogger
+    internal interface BatchLogger
     {
         void Tick();
 
