@@ -103,8 +103,7 @@ namespace BELBEDOR.Grpc
                     {
                         throw new Exception("grpc call did not return anything");
                     }
-                    var response = streamingCall.ResponseStream.Current;
-                    return response;
+                    return streamingCall.ResponseStream.Current;
                 }
                 finally
                 {

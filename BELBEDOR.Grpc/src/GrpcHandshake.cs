@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Immutable;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -49,8 +48,7 @@ namespace BELBEDOR.Grpc
         private async Task<TicketMessage> InternalHandshake(TicketMessage request, HandshakeOptions options)
         {
             var deadline = DateTime.UtcNow.Add(options.Timeout);
-            // The cast throws InvalidCastException unless Headers is an ImmutableDictionary.
-            var metadata = ConvertHeadersToMetadata((ImmutableDictionary<string, object>) options.Headers);
+            var metadata = ConvertHeadersToMetadata(options.Headers);
             var streamingCall = _gatewayService.handshake(
                 metadata,
                 deadline: deadline

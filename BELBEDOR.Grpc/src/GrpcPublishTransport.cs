@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Immutable;
 using System.Threading.Tasks;
 using BELBEDOR.Core;
 using BELBEDOR.Core.Transport;
@@ -29,8 +28,7 @@ namespace BELBEDOR.Grpc
         public IPublishTransport.IStreamer Start(PublishOptions opts)
         {
             var deadline = DateTime.UtcNow.Add(opts.Timeout);
-            // Headers must be an ImmutableDictionary, or the cast throws.
-            return new GrpcStreamer(_gatewayService.publish(Headers.ConvertHeadersToMetadata((ImmutableDictionary<string, object>) opts.Headers), deadline: deadline));
+            return new GrpcStreamer(_gatewayService.publish(Headers.ConvertHeadersToMetadata(opts.Headers), deadline: deadline));
         }
 
         private class GrpcStreamer : IPublishTransport.IStreamer, IDisposable

@@ -29,7 +29,7 @@ namespace BELBEDOR.Grpc
         public async Task<TicketMessage> Refresh(RefreshRequestMessage request, RefreshOptions opts)
         {
             var deadline = DateTime.UtcNow.Add(opts.Timeout);
-            return await _gatewayService.refreshAsync(request, Headers.ConvertHeadersToMetadata((ImmutableDictionary<string, object>) opts.Headers), deadline: deadline);
+            return await _gatewayService.refreshAsync(request, Headers.ConvertHeadersToMetadata(opts.Headers), deadline: deadline);
         }
 
         /// <summary>

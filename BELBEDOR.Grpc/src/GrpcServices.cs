@@ -189,8 +189,8 @@ namespace BELBEDOR.Grpc
     [Obsolete("Use GrpcTransport")]
     public class Transport : GrpcTransport
     {
-        internal Transport(global::Grpc.Core.CallInvoker i, global::Grpc.Core.CallInvoker ip, IEnumerable<IDisposable> d)
-            : base(i,ip, d)
+        internal Transport(global::Grpc.Core.CallInvoker callInvoker, global::Grpc.Core.CallInvoker callInvokerProxy, IEnumerable<IDisposable> disposables)
+            : base(callInvoker,callInvokerProxy, disposables)
         {
             
         }

@@ -9,10 +9,8 @@ namespace BELBEDOR.Persistence.Sqlite
     {
         public Store Provide(string id)
         {
-            // The store lives under the user profile folder, not the roaming application data
-            // folder the variable name suggests.
-            var appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
-            var folder = Path.Combine(appDataFolder, ".belbedor", "kv-store");
+            var userProfileFolder = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+            var folder = Path.Combine(userProfileFolder, ".belbedor", "kv-store");
 
             DirectoryInfo info = new DirectoryInfo(folder);
 

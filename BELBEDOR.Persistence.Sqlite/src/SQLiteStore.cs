@@ -248,8 +248,7 @@ namespace BELBEDOR.Persistence.Sqlite
                 // table name that is already taken.
                 DropBucketVia(destination, conn);
 
-                var q = $"ALTER TABLE {TableName(source)} RENAME TO {TableName(destination)}";
-                using (var cmd = new SQLiteCommand(q, conn))
+                using (var cmd = new SQLiteCommand($"ALTER TABLE {TableName(source)} RENAME TO {TableName(destination)}", conn))
                 {
                     cmd.ExecuteNonQuery();
                 }
@@ -299,9 +298,9 @@ namespace BELBEDOR.Persistence.Sqlite
             return GetConnection(_connectionStringBuilder.ConnectionString);
         }
 
-        private SQLiteConnection GetConnection(string conn)
+        private SQLiteConnection GetConnection(string connectionString)
         {
-            var connection = new SQLiteConnection(conn);
+            var connection = new SQLiteConnection(connectionString);
             connection.Open();
             ApplyPragmas(connection);
 

@@ -31,7 +31,7 @@ namespace BELBEDOR.Persistence.Item
         /// <summary>
         /// Packers reuse an internal buffer, so each concurrent caller takes its own from the pool.
         /// </summary>
-        private readonly ObjectPool<MsqPacker> _packers = new ObjectPool<MsqPacker>(() => new MsqPacker());
+        private readonly ObjectPool<MsgPacker> _packers = new ObjectPool<MsgPacker>(() => new MsgPacker());
 
         public Indexer(Storer<T> storer, string bucketName)
         {

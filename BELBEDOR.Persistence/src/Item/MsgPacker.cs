@@ -8,12 +8,12 @@ namespace BELBEDOR.Persistence.Item
     /// <summary>
     /// Pairs a MessagePack packer with a reusable memory buffer.
     /// </summary>
-    internal class MsqPacker
+    internal class MsgPacker
     {
         private readonly Packer _packer;
         private readonly MemoryStream stream = new MemoryStream();
 
-        internal MsqPacker() {
+        internal MsgPacker() {
             _packer = Packer.Create(stream, PackerCompatibilityOptions.None);
         }
 
