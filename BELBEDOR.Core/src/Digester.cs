@@ -12,15 +12,13 @@ namespace BELBEDOR.Core
 		public static string Digest(byte[] payload)
 		{
 			var alg = SHA256.Create();
-			byte[] md = alg.ComputeHash(payload);
-			return AsString(md);
+			return AsString(alg.ComputeHash(payload));
 		}
 
 		public static byte[] DigestAsBytes(byte[] payload)
 		{
 			var alg = SHA256.Create();
-			byte[] md = alg.ComputeHash(payload);
-			return md;
+			return alg.ComputeHash(payload);
 		}
 
 		public static string AsString(byte[] payload)

@@ -34,15 +34,15 @@ namespace BELBEDOR.Core
         /// Copies the entries into new dictionaries and lists; the definitions, builders and
         /// resolvers inside are shared with the source.
         /// </summary>
-        internal static ItemMapper CopyItemMapper(ItemMapper copy)
+        internal static ItemMapper CopyItemMapper(ItemMapper source)
         {
             var itemMapper = new ItemMapper();
 
-            itemMapper._definitionsByType.AddRange(copy._definitionsByType);
-            itemMapper._definitionsByTypeName.AddRange(copy._definitionsByTypeName);
-            itemMapper._protoItemBuilders.AddRange(copy._protoItemBuilders);
-            itemMapper._clazzToType.AddRange(copy._clazzToType);
-            itemMapper._resolvers.AddRange(copy._resolvers);
+            itemMapper._definitionsByType.AddRange(source._definitionsByType);
+            itemMapper._definitionsByTypeName.AddRange(source._definitionsByTypeName);
+            itemMapper._protoItemBuilders.AddRange(source._protoItemBuilders);
+            itemMapper._clazzToType.AddRange(source._clazzToType);
+            itemMapper._resolvers.AddRange(source._resolvers);
 
             return itemMapper;
         }

@@ -119,8 +119,7 @@ namespace BELBEDOR.Core
                 return hint.DefaultValue;
             }
 
-            var value = Hints[hint.Key];
-            return hint.parseValue(value);
+            return hint.parseValue(Hints[hint.Key]);
         }
 
         public string CommitId

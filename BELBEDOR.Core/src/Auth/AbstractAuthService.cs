@@ -50,14 +50,13 @@ namespace BELBEDOR.Core.Auth
             logger.Info("Refreshing token");
             try
             {
-                TokenHolder refreshed = await PostToAuthServer(new Dictionary<string, string>
+                return await PostToAuthServer(new Dictionary<string, string>
                 {
                     {"client_id", _clientId},
                     {"client_secret", _clientSecret},
                     {"refresh_token", refreshToken},
                     {"grant_type", "refresh_token"},
                 });
-                return refreshed;
             }
             catch (System.Exception e)
             {

@@ -36,16 +36,14 @@ namespace BELBEDOR.Core.Auth
             // First call logs in with credentials from the provider.
             if (Holder == null)
             {
-                TokenHolder tokenHolder = await CreateTokenHolder(_credentialsProvider());
-                Holder = tokenHolder;
+                Holder = await CreateTokenHolder(_credentialsProvider());
             }
             else if (Holder.HasTokenExpired())
             {
                 // When the refresh token has also expired, a full login replaces the refresh.
-                TokenHolder holderUpdate = Holder.HasRefreshTokenExpired()
+                Holder = Holder.HasRefreshTokenExpired()
                     ? await CreateTokenHolder(_credentialsProvider())
                     : await RefreshToken(Holder.RefreshToken);
-                Holder = holderUpdate;
             }
 
             return Holder?.Token;

@@ -48,11 +48,11 @@ namespace BELBEDOR.Core.Auth
         private bool IsExpired(long expiresIn)
         {
             // Moving "now" one minute ahead makes a token count as expired a minute early.
-            DateTimeOffset epochMinute = DateTimeOffset.UtcNow.AddMinutes(1);
+            DateTimeOffset nowWithGrace = DateTimeOffset.UtcNow.AddMinutes(1);
             DateTime tokenExpiresAfter = IssuedTime.AddSeconds(expiresIn);
             // Example: issued 10:00:00 with expiresIn 300 expires after 10:05:00; at 10:04:01
             // now+1min is 10:05:01, so this returns true.
-            return epochMinute > (DateTimeOffset) tokenExpiresAfter;
+            return nowWithGrace > (DateTimeOffset) tokenExpiresAfter;
         }
 
         /// <summary>
@@ -65,8 +65,8 @@ namespace BELBEDOR.Core.Auth
         /// <returns> Seconds until the access token will expire.</returns>
         public int UntilAccessTokenExpires()
         {
-            DateTimeOffset epochMinute = DateTimeOffset.UtcNow.AddMinutes(1);
-            TimeSpan diff = (DateTimeOffset) IssuedTime.AddSeconds(ExpiresIn) - epochMinute;
+            DateTimeOffset nowWithGrace = DateTimeOffset.UtcNow.AddMinutes(1);
+            TimeSpan diff = (DateTimeOffset) IssuedTime.AddSeconds(ExpiresIn) - nowWithGrace;
             // Can be negative once inside the grace minute or past expiry; fractions are
             // truncated.
             return (int) diff.TotalSeconds;

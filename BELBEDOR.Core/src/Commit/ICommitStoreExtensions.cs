@@ -11,9 +11,9 @@ namespace BELBEDOR.Core.Commit
         /// Returns the stored commit for the channel, or GENESIS when the store yields null, so
         /// callers always get a starting marker.
         /// </summary>
-        public static async Task<string> GetOrGenesis(this ICommitStore myInterface, string channelName)
+        public static async Task<string> GetOrGenesis(this ICommitStore commitStore, string channelName)
         {
-            return await myInterface.Get(channelName) ?? GENESIS;
+            return await commitStore.Get(channelName) ?? GENESIS;
         }
     }
 }

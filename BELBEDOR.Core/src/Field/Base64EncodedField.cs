@@ -12,11 +12,9 @@ namespace BELBEDOR.Core.Field
 
         public override T FromValue(Value value)
         {
-            string type = value.Type;
-
             // A value with a different format or a different type name yields CreateNull instead
             // of throwing; the type name is compared ignoring case.
-            if (!value.Format.Equals(Format) || !type.Equals(Type, StringComparison.OrdinalIgnoreCase))
+            if (!value.Format.Equals(Format) || !value.Type.Equals(Type, StringComparison.OrdinalIgnoreCase))
             {
                 return CreateNull();
             }

@@ -29,7 +29,6 @@ namespace BELBEDOR.Core.Internal
                 .Where((x) => typeof(E).IsAssignableFrom(x))
                 .Select((x) => Activator.CreateInstance(x) as E)
                 .Where((x) => x != null)
-                .Cast<E>()
                 .ToList();
         }
 

@@ -8,10 +8,10 @@ namespace BELBEDOR.Core.Internal
 {
     internal class PackerPool
     {
-        private readonly ObjectPool<MsqPacker> _packers = new ObjectPool<MsqPacker>(
+        private readonly ObjectPool<MsgPacker> _packers = new ObjectPool<MsgPacker>(
             () =>
             {
-                return new MsqPacker();
+                return new MsgPacker();
             });
 
         /// <summary>
@@ -31,13 +31,13 @@ namespace BELBEDOR.Core.Internal
         }
     }
 
-    internal class MsqPacker
+    internal class MsgPacker
     {
         private readonly Packer _packer;
 
         private readonly MemoryStream stream = new MemoryStream();
 
-        internal MsqPacker()
+        internal MsgPacker()
         {
             // Each packer writes into its own stream; WithPacker clears that stream after every
             // use.

@@ -184,7 +184,7 @@ namespace BELBEDOR.Core.Services
         {
             // The exception fields fill in only the remarks, code and cause the response left
             // empty.
-            var builder = ApplyFromException(response.Exception, new AuditRequest
+            return ApplyFromException(response.Exception, new AuditRequest
             {
                 Status = response.Exception != null
                     ? Operation.Status.Unready
@@ -197,39 +197,37 @@ namespace BELBEDOR.Core.Services
                 Cause = FirstNonNull(response.Cause, ""),
                 Metadata = response.Metadata
             });
-
-            return builder;
         }
 
         /// <summary>
         /// Returns a copy; the given request is never changed. Values already set are kept, and
         /// exception details are added as metadata.
         /// </summary>
-        private static AuditRequest ApplyFromException(Exception exception, AuditRequest builder)
+        private static AuditRequest ApplyFromException(Exception exception, AuditRequest request)
         {
             if (exception == null)
             {
-                return builder;
+                return request;
             }
 
             // Copied so the caller's metadata dictionary stays untouched.
-            var metadata = new Dictionary<string, string>(builder.Metadata);
+            var metadata = new Dictionary<string, string>(request.Metadata);
 
             var msg = FirstNonNull(exception.Message, exception.GetType().FullName);
-            var emptyCause = string.IsNullOrEmpty(builder.Cause);
+            var emptyCause = string.IsNullOrEmpty(request.Cause);
             if (emptyCause)
             {
-                builder = builder with {Cause = msg};
+                request = request with {Cause = msg};
             }
 
-            if (string.IsNullOrEmpty(builder.Code))
+            if (string.IsNullOrEmpty(request.Code))
             {
-                builder = builder with {Code = exception.GetCode() ?? string.Empty};
+                request = request with {Code = exception.GetCode() ?? string.Empty};
             }
 
-            if (string.IsNullOrEmpty(builder.Remarks))
+            if (string.IsNullOrEmpty(request.Remarks))
             {
-                builder = builder with {Remarks = msg};
+                request = request with {Remarks = msg};
             }
 
             metadata["exception_message"] = msg;
@@ -246,11 +244,11 @@ namespace BELBEDOR.Core.Services
                 // replaces it as the more specific reason.
                 if (emptyCause)
                 {
-                    builder = builder with {Cause = GetMsg(innerException)};
+                    request = request with {Cause = GetMsg(innerException)};
                 }
             }
 
-            return builder with {Metadata = metadata};
+            return request with {Metadata = metadata};
         }
 
         /// <summary>
@@ -272,8 +270,7 @@ namespace BELBEDOR.Core.Services
                 // For code-bearing exceptions the inner exception holds the underlying reason, so
                 // its message is used.
                 case ICodeAware _ when e.InnerException != null:
-                    var cause = e.InnerException;
-                    return GetMsg(cause);
+                    return GetMsg(e.InnerException);
                 default:
                     return GetMsg(e);
             }

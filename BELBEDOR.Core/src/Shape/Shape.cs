@@ -86,8 +86,7 @@ namespace BELBEDOR.Core.Shape {
             // enumerates in.
             var map = new SortedDictionary<String, Value>();
             foreach (var entry in Fields) {
-                var attrValue = entry.Value.CreateValue(obj);
-                map[entry.Key] = attrValue;
+                map[entry.Key] = entry.Value.CreateValue(obj);
             }
             // Runs after the static fields, so a dynamic value with the same key replaces the
             // static one.

@@ -239,14 +239,14 @@ public record RefreshOptions : OperationOptions<RefreshOptions>
 
     public virtual bool Equals(RefreshOptions? other)
     {
-        return (object)this == other || (base.Equals((OperationOptions<RefreshOptions>?)other) && EqualityComparer<RefreshStats>.Default.Equals(_stats, other._stats) && EqualityComparer<Action<ItemEnvelope>>.Default.Equals(_onItemHook, other._onItemHook) && EqualityComparer<Action<Ticket>>.Default.Equals(_beforeRefreshHook, other._beforeRefreshHook) && EqualityComparer<Hook>.Default.Equals(_deleteHook, other._deleteHook) && EqualityComparer<Hook>.Default.Equals(_createHook, other._createHook) && EqualityComparer<Hook>.Default.Equals(_updateHook, other._updateHook) && EqualityComparer<Action<Ticket>>.Default.Equals(_afterRefreshHook, other._afterRefreshHook) && EqualityComparer<Action<Ticket>>.Default.Equals(_afterItemsBufferedHook, other._afterItemsBufferedHook) && EqualityComparer<ImmutableList<Type>>.Default.Equals(_order, other._order) && EqualityComparer<RefreshExceptionHandler>.Default.Equals(_refreshExceptionHandler, other._refreshExceptionHandler) && EqualityComparer<bool>.Default.Equals(_skipUpdates, other._skipUpdates) && EqualityComparer<TrackingService.StatusChangeListener>.Default.Equals(_statusChangeListener, other._statusChangeListener) && EqualityComparer<bool>.Default.Equals(_doDiffWithLocalItems, other._doDiffWithLocalItems));
+        return (object)this == other || (base.Equals(other) && EqualityComparer<RefreshStats>.Default.Equals(_stats, other._stats) && EqualityComparer<Action<ItemEnvelope>>.Default.Equals(_onItemHook, other._onItemHook) && EqualityComparer<Action<Ticket>>.Default.Equals(_beforeRefreshHook, other._beforeRefreshHook) && EqualityComparer<Hook>.Default.Equals(_deleteHook, other._deleteHook) && EqualityComparer<Hook>.Default.Equals(_createHook, other._createHook) && EqualityComparer<Hook>.Default.Equals(_updateHook, other._updateHook) && EqualityComparer<Action<Ticket>>.Default.Equals(_afterRefreshHook, other._afterRefreshHook) && EqualityComparer<Action<Ticket>>.Default.Equals(_afterItemsBufferedHook, other._afterItemsBufferedHook) && EqualityComparer<ImmutableList<Type>>.Default.Equals(_order, other._order) && EqualityComparer<RefreshExceptionHandler>.Default.Equals(_refreshExceptionHandler, other._refreshExceptionHandler) && EqualityComparer<bool>.Default.Equals(_skipUpdates, other._skipUpdates) && EqualityComparer<TrackingService.StatusChangeListener>.Default.Equals(_statusChangeListener, other._statusChangeListener) && EqualityComparer<bool>.Default.Equals(_doDiffWithLocalItems, other._doDiffWithLocalItems));
     }
 
     /// <summary>
     /// Copy constructor used by "with"; every field is copied by reference, including the mutable
     /// Stats.
     /// </summary>
-    protected RefreshOptions(RefreshOptions original) : base((OperationOptions<RefreshOptions>)original)
+    protected RefreshOptions(RefreshOptions original) : base(original)
     {
         this._stats = original._stats;
         this._onItemHook = original._onItemHook;

@@ -49,13 +49,13 @@ public record VerifyOptions : BasicOptions<VerifyOptions>
     /// </summary>
     public virtual bool Equals(VerifyOptions? other)
     {
-        return (object)this == other || base.Equals((BasicOptions<VerifyOptions>?)other);
+        return (object)this == other || base.Equals(other);
     }
 
     /// <summary>
     /// Copy constructor used by "with"; there are no fields of its own to copy.
     /// </summary>
-    protected VerifyOptions(VerifyOptions original) : base((BasicOptions<VerifyOptions>)original)
+    protected VerifyOptions(VerifyOptions original) : base(original)
     {
     }
 

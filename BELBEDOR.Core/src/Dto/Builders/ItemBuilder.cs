@@ -86,8 +86,7 @@ namespace BELBEDOR.Core.Dto.Builders
             foreach (var shapeBuilder in Shapes)
             {
                 shapeBuilder.Order = order++;
-                var shape = shapeBuilder.Build();
-                result.Add(shape);
+                result.Add(shapeBuilder.Build());
             }
 
             return result;

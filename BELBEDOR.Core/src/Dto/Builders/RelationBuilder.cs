@@ -37,14 +37,13 @@ namespace BELBEDOR.Core.Dto.Builders
 
         public Relation Build()
         {
-            var relation = new Relation
+            return new Relation
             {
                 Name = Name,
                 TargetAddress = Address,
                 LinkLocator = LinkLocator,
                 Action = Action
             };
-            return relation;
         }
 
         public RelationBuilder WithName(string name)

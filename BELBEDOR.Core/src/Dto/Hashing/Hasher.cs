@@ -12,13 +12,13 @@ namespace BELBEDOR.Core.Dto.Hashing
     /// </summary>
     public class Hasher
     {
-        private readonly MsqPacker _packer;
+        private readonly MsgPacker _packer;
         private readonly LocatorSerializer _locatorSerializer;
         private readonly ItemHasher _itemHasher;
 
         public Hasher()
         {
-            _packer = new MsqPacker();
+            _packer = new MsgPacker();
             _locatorSerializer = new LocatorSerializer(_packer.Packer);
             _itemHasher = new ItemHasher(_packer.Packer, _locatorSerializer);
         }

@@ -41,8 +41,7 @@ namespace BELBEDOR.Core.Dto.Hashing
 
         public static byte[] SerializeLocator(ItemLocator locator)
         {
-            // The cast selects the Locator overload rather than the dictionary one.
-            return Execute(hasher => hasher.Serialize((Locator.Locator)locator));
+            return Execute(hasher => hasher.Serialize(locator));
         }
 
         public static byte[] SerializeLocator(IDictionary<string, string> locator)

@@ -23,7 +23,7 @@ namespace BELBEDOR.Core.Dto.Hashing
         /// </summary>
         public void Pack(Item item)
         {
-            packName(item);
+            PackType(item);
             _locatorSerializer.Serialize(item.Locator);
             PackBody(item);
         }
@@ -34,12 +34,12 @@ namespace BELBEDOR.Core.Dto.Hashing
         /// </summary>
         public void PackClean(Item item)
         {
-            packName(item);
+            PackType(item);
             _locatorSerializer.Serialize(item.Locator.CleanDictionary);
             PackBody(item);
         }
 
-        private void packName(Item item)
+        private void PackType(Item item)
         {
             _packer.PackString(item.Type.ToString().ToLower());
         }

@@ -23,12 +23,12 @@ namespace BELBEDOR.Core.Rebase.Diff
         /// </summary>
         private static IDictionary<LinkLocator, Relation> GetRelationsByLinkLocator(Shape shape)
         {
-            var oldRelationsById = new Dictionary<LinkLocator, Relation>();
-            foreach (var linkId in shape.Relations)
+            var relationsByLinkLocator = new Dictionary<LinkLocator, Relation>();
+            foreach (var relation in shape.Relations)
             {
-                oldRelationsById[linkId.LinkLocator] = linkId;
+                relationsByLinkLocator[relation.LinkLocator] = relation;
             }
-            return oldRelationsById;
+            return relationsByLinkLocator;
         }
 
         /// <summary>

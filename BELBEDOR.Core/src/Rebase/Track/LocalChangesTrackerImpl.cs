@@ -89,8 +89,7 @@ namespace BELBEDOR.Core.Rebase.Track
                 return null;
             }
 
-            LocalChange locatorMatch = sameLocator[0];
-            return locatorMatch.Local;
+            return sameLocator[0].Local;
         }
         
         private void Delete(ItemLocator locator)

@@ -62,7 +62,7 @@ namespace BELBEDOR.Core.Transport.Internal.Publish
         /// </summary>
         public int CalculateSize()
         {
-            return ((IMessage)_itemProto).CalculateSize();
+            return _itemProto.CalculateSize();
         }
 
         public ItemLocator Locator { get; }

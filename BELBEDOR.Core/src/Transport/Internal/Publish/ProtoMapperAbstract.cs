@@ -82,6 +82,6 @@ namespace BELBEDOR.Core.Transport.Internal.Publish
 
         public delegate T DelegateFromEnvelope(ExternalItemServerEnvelope proto);
 
-        public delegate T DelegateFromStream(Stream proto);
+        public delegate T DelegateFromStream(Stream stream);
     }
 }

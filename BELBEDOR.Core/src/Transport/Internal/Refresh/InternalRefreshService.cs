@@ -125,12 +125,11 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
             // The hook runs after CRUD has finished, so it sees the native items in their updated
             // state.
             opts.AfterRefreshHook(remoteItems.Ticket);
-            var response = new RefreshResponse(opts.MustGetChannel())
+            return new RefreshResponse(opts.MustGetChannel())
             {
                 Ticket = remoteItems.Ticket,
                 LocatorToCorrelationId = correlator
             };
-            return response;
         }
 
         private async Task<IEnumerable<ItemEnvelope>> GetAllChanges(

@@ -1,7 +1,7 @@
 using System;
+using System.Collections.Generic;
 using BELBEDOR.Core.Locator;
 using BELBEDOR.Core.Mapper;
-using KeyIndex = System.Collections.Generic.IDictionary<string, string>;
 namespace BELBEDOR.Core.Transport.Internal.Refresh
 {
     /// <summary>
@@ -29,7 +29,7 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
             return _itemMapper.CreateItemLocator(instance);
         }
 
-        public ItemLocator CreateItemLocator(Type type, KeyIndex map)
+        public ItemLocator CreateItemLocator(Type type, IDictionary<string, string> map)
         {
             // Throws when the mapper knows no type name for this class, so a locator is never
             // built with a null type.

@@ -92,8 +92,7 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
             opts = opts.WithChannel(channel);
 
             //fetch latest commitId
-            var latestCommitId = await _commitStore.Get(channel.Name);
-            var commitId = latestCommitId ?? "";
+            var commitId = await _commitStore.Get(channel.Name) ?? "";
             logger.Debug("FetchRemoteItems: using commitId={} for channel={}", commitId, channel.Name);
 
             // The handshake runs before the tracking id is attached, so it uses the tracking id

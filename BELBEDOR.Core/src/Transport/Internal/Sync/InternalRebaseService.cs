@@ -40,8 +40,7 @@ namespace BELBEDOR.Core.Transport.Internal.Sync
         public async Task<RefreshResponse> Rebase(RebaseStrategy strategy, RefreshOptions opts)
         {
             var channel = opts.MustGetChannel();
-            var (ticket, rawEnvelopeStore) = await _refreshService.FetchRemoteItems(opts);
-            var envelopeStore = rawEnvelopeStore;
+            var (ticket, envelopeStore) = await _refreshService.FetchRemoteItems(opts);
             // A null store means there is nothing remote to rebase onto, so a response is built
             // from the ticket alone.
             if (envelopeStore == null)

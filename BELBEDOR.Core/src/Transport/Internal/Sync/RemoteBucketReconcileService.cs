@@ -57,8 +57,7 @@ namespace BELBEDOR.Core.Transport.Internal.Sync
             // Base is cloned into the remote bucket before envelopes are applied, so the remote
             // view starts from the base and only envelope items change it.
             var remote = CreateRemoteBuilder(channel, commitId).BuildRemote(@base, envelopeStore);
-            var rebaser = new Rebaser(@base, local, remote, CreateLocalChangesTracker(channelName, commitId));
-            return rebaser;
+            return new Rebaser(@base, local, remote, CreateLocalChangesTracker(channelName, commitId));
         }
 
         /// <summary>
@@ -71,8 +70,7 @@ namespace BELBEDOR.Core.Transport.Internal.Sync
             var channelName = channel.Name;
             var commitId = await _commitStore.GetOrGenesis(channelName);
             var remote = CreateRemoteBuilder(channel, commitId).BuildRemote(local, envelopeStore);
-            var rebaser = new Rebaser(local, remote);
-            return rebaser;
+            return new Rebaser(local, remote);
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace BELBEDOR.Core.Transport.Internal.Upgrade
     /// </summary>
     internal class UpgradeAsRefreshService : IRefreshService
     {
-        private readonly ItemProtoMapper _itemMapper = new ItemProtoMapper();
+        private readonly ItemProtoMapper _itemProtoMapper = new ItemProtoMapper();
         private readonly GatewayRefreshService _gatewayRefreshService;
         private readonly InternalReadinessService _readinessService;
         private readonly UpgradeSubscriptions _handler;
@@ -109,14 +109,14 @@ namespace BELBEDOR.Core.Transport.Internal.Upgrade
                 .Where(x => x != null)
                 .Cast<UpgradeSubscription>()
                 .Where(x => !Authoritative.Is(x.ItemEnvelope.Item.Subscription.Id))
-                .Where(x => !LocatorCleaner.IsEmpty((Locator.Locator)x.ItemEnvelope.Locator))
+                .Where(x => !LocatorCleaner.IsEmpty(x.ItemEnvelope.Locator))
                 .ToList();
             return _handler.Invoke(upgradeSubscriptions!);
         }
 
         private UpgradeSubscription? AsUpgradeSubscription(ExternalItemServerEnvelope envelope, Channel channel)
         {
-            var itemDto = _itemMapper.GetItemDto(envelope);
+            var itemDto = _itemProtoMapper.GetItemDto(envelope);
             // Removed items have no subscription to upgrade, so they are dropped here.
             if (itemDto.Action == Dto.Action.REMOVE)
             {
@@ -125,7 +125,7 @@ namespace BELBEDOR.Core.Transport.Internal.Upgrade
 
             return new UpgradeSubscription(
                 itemDto.Subscription,
-                SubscriptionParser.ParseOldSubscriptionName(_itemMapper.GetSubscriptionName(envelope)),
+                SubscriptionParser.ParseOldSubscriptionName(_itemProtoMapper.GetSubscriptionName(envelope)),
                 new ItemEnvelope
                 {
                     Item = itemDto.Build(),

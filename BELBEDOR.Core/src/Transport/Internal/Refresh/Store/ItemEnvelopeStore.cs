@@ -256,11 +256,11 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh.Store
                 {
                     var linkToCorrelationId = relation.LinkLocator.Get("__x_platform_targetCorrelationId");
                     var toLocator = relation.Address.Locator.CleanDictionary;
-                    bool isCorrelationUnchangedAndLocatorIsSame = isLocatorNotEmpty && Extensions.Dicts.DictEquals(toLocator, fromLocator);
+                    bool pointsToOldLocator = isLocatorNotEmpty && Extensions.Dicts.DictEquals(toLocator, fromLocator);
                     // Non-short-circuit OR; both sides are already computed, so the result is the
                     // same as with ||. A relation is retargeted if it names the old correlation id
                     // or points at the old locator.
-                    if (correlationId.Equals(linkToCorrelationId) | isCorrelationUnchangedAndLocatorIsSame)
+                    if (correlationId.Equals(linkToCorrelationId) | pointsToOldLocator)
                     {
                         relation.Address = relation.Address with { Locator = newLocator };
                     }

@@ -129,9 +129,9 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh.Store
                     {
                         // Key is the UTF-8 bytes of the correlation id; the value is the
                         // serialized locator.
-                        var KeyType = Encoding.UTF8.GetBytes(envelope.CorrelationId);
-                        var locatorSerialized = hasher.Serialize((BELBEDOR.Core.Locator.Locator)envelope.Locator);
-                        var kv = new KeyValue(KeyType, locatorSerialized);
+                        var key = Encoding.UTF8.GetBytes(envelope.CorrelationId);
+                        var locatorSerialized = hasher.Serialize(envelope.Locator);
+                        var kv = new KeyValue(key, locatorSerialized);
                         inserter.Add(kv);
                     }
                 }

@@ -31,9 +31,9 @@ namespace BELBEDOR.Core.Transport.Internal.Items.Store.Item {
         /// </summary>
         public ReadOnlyItemStore Create(Channel channel, string commitId) {
             var metadataBucket = _store.Bucket(BucketNames.ItemsMetadata(channel.Name, commitId));
-            var storedItems = _store.Bucket(BucketNames.Items(channel.Name, commitId));
-            var itemsBucket = new ItemProtoBucket(storedItems, _dtoToProtoMapper);
-            return new ReadOnlyItemStore(metadataBucket, storedItems, itemsBucket);
+            var itemsBucket = _store.Bucket(BucketNames.Items(channel.Name, commitId));
+            var itemProtoBucket = new ItemProtoBucket(itemsBucket, _dtoToProtoMapper);
+            return new ReadOnlyItemStore(metadataBucket, itemsBucket, itemProtoBucket);
         }
     }
 }
