@@ -76,13 +76,13 @@ namespace Syrerio.Addin.BELBEDOR.Controls
         /// A null set gives a leaf node with an empty child list, which is how the entity rows end
         /// the tree.
         /// </summary>
-        public SelectedPackage(string heading, HashSet<IEntity> packages)
+        public SelectedPackage(string heading, HashSet<IEntity> entities)
         {
             Name = heading;
             Entities = new System.Collections.ObjectModel.ObservableCollection<SelectedPackage>();
-            if (packages != null)
+            if (entities != null)
             {
-                foreach (var p in packages)
+                foreach (var p in entities)
                 {
                     Entities.Add(new SelectedPackage(p.Name, null));
                 }

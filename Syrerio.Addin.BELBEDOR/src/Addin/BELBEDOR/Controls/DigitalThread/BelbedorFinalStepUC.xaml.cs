@@ -55,9 +55,9 @@ namespace Syrerio.Addin.BELBEDOR.Controls.DigitalThread
         /// it finishes. The returned flag is true on the publish path and otherwise whatever Import
         /// reports.
         /// </summary>
-        internal async Task<bool> UpdateUiState(bool _isPublish, List<(string selectedSubscription, BELBEDORChannelInfo channelInfo)> channelTuples, bool useParamBindingOverride)
+        internal async Task<bool> UpdateUiState(bool _isPublish, List<(string lastCommitId, BELBEDORChannelInfo channelInfo)> channelTuples, bool useParamBindingOverride)
         {
-            var firstErr = true;
+            var wasSuccessful = true;
             dp_Main.Children.Clear();
             if (_isPublish)
             {
@@ -67,10 +67,10 @@ namespace Syrerio.Addin.BELBEDOR.Controls.DigitalThread
             }
             else
             {
-                firstErr = await RefreshUC.Import(channelTuples);
+                wasSuccessful = await RefreshUC.Import(channelTuples);
                 dp_Main.Children.Add(RefreshUC);
             }
-            return firstErr;
+            return wasSuccessful;
         }
 
         internal void ResetUiState()

@@ -146,7 +146,7 @@ namespace Syrerio.Addin.BELBEDOR.Controls.GenerateSubmodel
         private List<BELBEDORSelectedChannel> _selectedChannelsCollection = new List<BELBEDORSelectedChannel>();
         private bool _isSelectedChannelsPopulated = false;
         private const char _dictKeyValueDelimiter = ',';
-        private const char _dictKeyDelimiter = ';';
+        private const char _dictEntryDelimiter = ';';
 
         [UserScopedSetting]
         [DefaultSettingValue("")]
@@ -310,18 +310,18 @@ namespace Syrerio.Addin.BELBEDOR.Controls.GenerateSubmodel
         /// </summary>
         private Dictionary<string, string> ConvertToDictionary()
         {
-            var rlyRtnVal = new Dictionary<string, string>();
+            var commitIds = new Dictionary<string, string>();
 
-            foreach (var kVal in CommitIds.Split(_dictKeyDelimiter))
+            foreach (var kVal in CommitIds.Split(_dictEntryDelimiter))
             {
                 var pair = kVal.Split(_dictKeyValueDelimiter);
                 if (pair.Length == 2)
                 {
-                    rlyRtnVal.Add(pair[0], pair[1]);
+                    commitIds.Add(pair[0], pair[1]);
                 }
             }
 
-            return rlyRtnVal;
+            return commitIds;
         }
 
         /// <summary>
@@ -329,20 +329,19 @@ namespace Syrerio.Addin.BELBEDOR.Controls.GenerateSubmodel
         /// </summary>
         private string ConvertCommitDictToString()
         {
-            var rlyRtnVal = string.Empty;
+            var commitIdsString = string.Empty;
 
-            foreach (var keyVal in _commitIdDictionary.Keys)
+            foreach (var key in _commitIdDictionary.Keys)
             {
-                rlyRtnVal += $"{_dictKeyDelimiter}{keyVal}{_dictKeyValueDelimiter}{_commitIdDictionary[keyVal]}";
+                commitIdsString += $"{_dictEntryDelimiter}{key}{_dictKeyValueDelimiter}{_commitIdDictionary[key]}";
             }
 
-            return rlyRtnVal;
+            return commitIdsString;
         }
 
         private string ConvertSelectedChannelsToString()
         {
-            var channelArray = _selectedChannelsCollection.ToArray();
-            return string.Join<BELBEDORSelectedChannel>(_dictKeyDelimiter.ToString(), channelArray);
+            return string.Join<BELBEDORSelectedChannel>(_dictEntryDelimiter.ToString(), _selectedChannelsCollection.ToArray());
         }
 
         /// <summary>
@@ -354,15 +353,15 @@ namespace Syrerio.Addin.BELBEDOR.Controls.GenerateSubmodel
             {
                 if (!string.IsNullOrEmpty(SelectedChannels))
                 {
-                    var channelsArray = SelectedChannels.Split(_dictKeyDelimiter);
+                    var channelsArray = SelectedChannels.Split(_dictEntryDelimiter);
 
                     foreach (var sc in channelsArray)
                     {
-                        var newChanString = new BELBEDORSelectedChannel(sc, _dictKeyValueDelimiter);
+                        var newChannel = new BELBEDORSelectedChannel(sc, _dictKeyValueDelimiter);
 
-                        if (!Guid.Empty.Equals(newChanString.ProjectId))
+                        if (!Guid.Empty.Equals(newChannel.ProjectId))
                         {
-                            _selectedChannelsCollection.Add(newChanString);
+                            _selectedChannelsCollection.Add(newChannel);
                         }
                     }
                 }
@@ -403,8 +402,7 @@ namespace Syrerio.Addin.BELBEDOR.Controls.GenerateSubmodel
 
         private bool ReadSelectedChannelCollection(bool isAdd, string channelName, Guid projectId, Guid viewpointId, Guid packageId, string subscriptionName)
         {
-            var rtbVal = false;
-            return rtbVal;
+            return false;
         }
 
     }

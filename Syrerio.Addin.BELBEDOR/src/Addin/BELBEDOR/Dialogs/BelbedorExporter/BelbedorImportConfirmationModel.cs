@@ -63,7 +63,7 @@ namespace Syrerio.Addin.BELBEDOR.Dialogs.BelbedorExporter
         /// deleted group keeps no children here. The second list holds the parameter ids collected
         /// from new and updated entities.
         /// </summary>
-        public static (List<BelbedorImportConfirmationModel> tree, List<string> shapeIds) SetTree(string topLevelName, string subscriptionName, IEntity package, IViewpoint viewpoint)
+        public static (List<BelbedorImportConfirmationModel> tree, List<string> parameterIds) SetTree(string topLevelName, string subscriptionName, IEntity package, IViewpoint viewpoint)
         {
             var top = new List<BelbedorImportConfirmationModel>();
 
@@ -85,10 +85,10 @@ namespace Syrerio.Addin.BELBEDOR.Dialogs.BelbedorExporter
 
             var (newEntities, updatedEntities, deletedEntities) = Injector.Instance.GetSubscribedEntities(subscriptionName);
 
-            var shapeIds = AddEntitiesToTree(newEntities, newTv);
-            shapeIds.AddRange(AddEntitiesToTree(updatedEntities, updatedTv));
+            var parameterIds = AddEntitiesToTree(newEntities, newTv);
+            parameterIds.AddRange(AddEntitiesToTree(updatedEntities, updatedTv));
 
-            return (top, shapeIds);
+            return (top, parameterIds);
         }
 
         private static List<string> AddEntitiesToTree(List<BELBEDORBaseClass> entities, BelbedorImportConfirmationModel tv)
@@ -114,11 +114,11 @@ namespace Syrerio.Addin.BELBEDOR.Dialogs.BelbedorExporter
                 }
             }
 
-            var sortedDictionary = new List<string>(shapesDic.Keys);
+            var sortedShapeIds = new List<string>(shapesDic.Keys);
             // Shape groups appear in the default string sort order of their shape id.
-            sortedDictionary.Sort();
+            sortedShapeIds.Sort();
 
-            foreach (var key in sortedDictionary)
+            foreach (var key in sortedShapeIds)
             {
                 var shape = new BelbedorImportConfirmationModel(key);
                 foreach (var entity in shapesDic[key])
@@ -145,9 +145,7 @@ namespace Syrerio.Addin.BELBEDOR.Dialogs.BelbedorExporter
         public static List<BELBEDORBaseClass> GetTree()
         {
 
-            var selectedEntities = new List<BELBEDORBaseClass>();
-
-            return selectedEntities;
+            return new List<BELBEDORBaseClass>();
         }
 
 

@@ -254,14 +254,14 @@ namespace Syrerio.Addin.BELBEDOR.DigitalThread.Helper
             foreach (var def in pDef.Where(pD => pD.IsDerivedFrom(EntityDefinitionConstants.DigitalThreadPackage)))
             {
                 var folder = Project.GetFolder(def);
-                var pkgEnt = folder.GetAllEntities();
-                foreach(var ent in pkgEnt)
+                var packageEntities = folder.GetAllEntities();
+                foreach(var ent in packageEntities)
                 {
                     var pkgBelbedorId = ent.GetAttribute(BELBEDORConstants.PackageSBEid);
                     if (pkgBelbedorId != null && pkgBelbedorId.HasValue)
                     {
-                        var subId = _GetSubscriptionName(pkgBelbedorId.GetValueString());
-                        DTPackages.Add(new BELBEDORPackageEntity(ent, "", subId));
+                        var subscriptionName = _GetSubscriptionName(pkgBelbedorId.GetValueString());
+                        DTPackages.Add(new BELBEDORPackageEntity(ent, "", subscriptionName));
                        
                     }
                     else
@@ -275,13 +275,13 @@ namespace Syrerio.Addin.BELBEDOR.DigitalThread.Helper
             // The "new package" placeholder is offered only when importing, and it is inserted
             // after sorting so it stays first.
             var newPkg = new BELBEDORPackageEntity(null, Resources.ConnectorPrireVexStrings.BELBEDORWizard_PartitionManager_NewPackage, "");
-            NonDTPackages.Sort(_EntityNameComparer);
+            NonDTPackages.Sort(_PackageNameComparer);
             if (!_IsPublishing)
             {
                 NonDTPackages.Insert(0, newPkg);
             }
 
-            DTPackages.Sort(_EntityNameComparer);
+            DTPackages.Sort(_PackageNameComparer);
             if (!_IsPublishing)
             {
                 DTPackages.Insert(0, newPkg);
@@ -335,7 +335,7 @@ namespace Syrerio.Addin.BELBEDOR.DigitalThread.Helper
         /// These static fields are initialized before any static method can run, so the sorts above
         /// can rely on the comparers being set.
         /// </summary>
-        private static BELBEDORPackageNameComparer _EntityNameComparer = new BELBEDORPackageNameComparer();
+        private static BELBEDORPackageNameComparer _PackageNameComparer = new BELBEDORPackageNameComparer();
         private static ChannelNameComparer _ChannelNameComparer = new ChannelNameComparer();
         private static SubscriptionNameComparer _SubscriptionNameComparer = new SubscriptionNameComparer();
     }

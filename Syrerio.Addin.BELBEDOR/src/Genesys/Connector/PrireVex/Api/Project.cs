@@ -186,9 +186,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Api
          {
             if (m_containedEntities == null && ViewpointResults != null)
             {
-               var packagedEntities = Enumerable.Empty<IEntity>();
-               packagedEntities = GetPackagedEntities(CurrentPackage);
-               m_containedEntities = new HashSet<IEntity>(ViewpointResults.GetEntities(packagedEntities));
+               m_containedEntities = new HashSet<IEntity>(ViewpointResults.GetEntities(GetPackagedEntities(CurrentPackage)));
             }
 
             return m_containedEntities;

@@ -153,7 +153,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
             _projectProvider.SetLatestCommitId(commitId);
         }
 
-        public (List<BELBEDORBaseClass> updatedEntities, List<BELBEDORBaseClass> newEntities, List<BELBEDORBaseClass> deletedEntities ) GetSubscribedEntities(string subscriptionName)
+        public (List<BELBEDORBaseClass> newEntities, List<BELBEDORBaseClass> updatedEntities, List<BELBEDORBaseClass> deletedEntities ) GetSubscribedEntities(string subscriptionName)
         {
             return _container.GetSubscribedEntities(subscriptionName);
         }
@@ -384,17 +384,17 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                 try
                 {
                     var domainFactory = _servicesFactory.ProvideDomainServicesFactory();
-                    var eSetFact = domainFactory.ProvideEntitySetService();
-                    var subFact = domainFactory.ProvideSubscriptionService();
-                    var partFactory = domainFactory.ProvidePartitionService();
+                    var entitySetService = domainFactory.ProvideEntitySetService();
+                    var subscriptionService = domainFactory.ProvideSubscriptionService();
+                    var partitionService = domainFactory.ProvidePartitionService();
 
                     var partName = chan.Partition;
                     var eSetName = chan.Properties["entity-set-name"];
 
-                    var eSets = await eSetFact.FindByName(partName, eSetName);
+                    var eSets = await entitySetService.FindByName(partName, eSetName);
                     foreach (var eSet in eSets)
                     {
-                        var subscriptions = await subFact.List(eSet);
+                        var subscriptions = await subscriptionService.List(eSet);
                         var transformed = subscriptions.Select(s => new BELBEDORSubscription(s));
                         foreach (var sub in transformed)
                         {
@@ -649,7 +649,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                 }
             }
 
-            public (List<BELBEDORBaseClass> updatedEntities, List<BELBEDORBaseClass> newEntities, List<BELBEDORBaseClass> deletedEntities) GetSubscribedEntities(string subscriptionName)
+            public (List<BELBEDORBaseClass> newEntities, List<BELBEDORBaseClass> updatedEntities, List<BELBEDORBaseClass> deletedEntities) GetSubscribedEntities(string subscriptionName)
             {
                 return _nativeItemRepository.GetEntitiesBySubscription(subscriptionName);
             }
@@ -657,7 +657,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
             public async Task CommitEntities(List<BELBEDORBaseClass> entities = null, Action<string> updateBusybox = null)
             {
                 _updateBusybox = updateBusybox;
-                entities = entities ?? _nativeItemRepository.GetNewEntities().Cast<BELBEDORBaseClass>().ToList();
+                entities = entities ?? _nativeItemRepository.GetNewEntities().ToList();
                 await ImportEntities(entities);
                 UpdateSubscriptions();
                 _nativeItemRepository.ClearPendingEntities(false);
@@ -750,10 +750,10 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
             private List<SubscriptionMapping> translatePackageToSubscriptionMapping(IEntity digitalThreadPackage, HashSet<IEntity> allEntities, List<IWithIdentity> belbedorEntities)
             {
                 var retVal = new List<SubscriptionMapping>();
-                var selectedItems = digitalThreadPackage.GetAttribute(Constants.BELBEDORConstants.PackageSBEid);
+                var subscriptionIdAttribute = digitalThreadPackage.GetAttribute(Constants.BELBEDORConstants.PackageSBEid);
                 // A package with no subscription id yields no mappings, and the repository is then
                 // initialized without them.
-                if (null == selectedItems || !selectedItems.HasValue)
+                if (null == subscriptionIdAttribute || !subscriptionIdAttribute.HasValue)
                 {
                     return retVal;
                 }
@@ -776,13 +776,13 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                     {
                         continue;
                     }
-                    retVal.Add(SubscriptionMapping.Create(belbedorEnt.Identity, selectedItems.GetValueString(), selectedItems.GetValueString()));
+                    retVal.Add(SubscriptionMapping.Create(belbedorEnt.Identity, subscriptionIdAttribute.GetValueString(), subscriptionIdAttribute.GetValueString()));
                  
                     //The parameters aren't in the digital thread package
                     var belbedorParamEnt = belbedorEntities.Where(e => e.Identity.Key.EndsWith(belbedorEnt.Identity.Key) && (e as BELBEDORBaseClass).IsParameterShape);
                     foreach (var param in belbedorParamEnt)
                     {
-                        retVal.Add(SubscriptionMapping.Create(param.Identity, selectedItems.GetValueString(), selectedItems.GetValueString()));
+                        retVal.Add(SubscriptionMapping.Create(param.Identity, subscriptionIdAttribute.GetValueString(), subscriptionIdAttribute.GetValueString()));
                     }
                 }
 
@@ -939,18 +939,18 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
 
             private Dictionary<string, BELBEDORBaseClass> CreateNewParameterDictionry(string paramName, string entityKey)
             {
-                BELBEDORBaseClass cPemremeter = new BELBEDORBaseClass("genesysconstraintparameter");
-                BELBEDORBaseClass dPemremeter = new BELBEDORBaseClass("genesysdesignparameter");
-                BELBEDORBaseClass rPemremeter = new BELBEDORBaseClass("genesysrequirementparameter");
+                BELBEDORBaseClass constraintParameter = new BELBEDORBaseClass("genesysconstraintparameter");
+                BELBEDORBaseClass designParameter = new BELBEDORBaseClass("genesysdesignparameter");
+                BELBEDORBaseClass requirementParameter = new BELBEDORBaseClass("genesysrequirementparameter");
 
                 // Keys are shape name + parameter name + entity key, for example
                 // "genesysdesignparameter" + "Mass" + "k1" gives "genesysdesignparameterMassk1".
                 // The subscription mapping finds parameters by this entity-key suffix.
-                cPemremeter.Identity = new Identity { Name = paramName, Key = "genesysconstraintparameter" + paramName + entityKey };
-                dPemremeter.Identity = new Identity { Name = paramName, Key = "genesysdesignparameter" + paramName + entityKey };
-                rPemremeter.Identity = new Identity { Name = paramName, Key = "genesysrequirementparameter" + paramName + entityKey };
+                constraintParameter.Identity = new Identity { Name = paramName, Key = "genesysconstraintparameter" + paramName + entityKey };
+                designParameter.Identity = new Identity { Name = paramName, Key = "genesysdesignparameter" + paramName + entityKey };
+                requirementParameter.Identity = new Identity { Name = paramName, Key = "genesysrequirementparameter" + paramName + entityKey };
 
-                return new Dictionary<string, BELBEDORBaseClass> { { "genesysconstraintparameter", cPemremeter }, { "genesysdesignparameter", dPemremeter }, { "genesysrequirementparameter", rPemremeter } };
+                return new Dictionary<string, BELBEDORBaseClass> { { "genesysconstraintparameter", constraintParameter }, { "genesysdesignparameter", designParameter }, { "genesysrequirementparameter", requirementParameter } };
             }
 		        
             private bool AddPropertyToParameter(ParameterName parameterFieldName, IEntityParameterValue param, BELBEDORBaseClass paramEnt)
@@ -1258,7 +1258,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                                 // Only number specs of string type are sent as text; every other
                                 // number is sent as an empty string.
                                 if (numSpec is INumberSpec
-                                    && ((INumberSpec)numSpec).Type == Syrerio.Genesys.Common.NumberSpecType.String)
+                                    && numSpec.Type == Syrerio.Genesys.Common.NumberSpecType.String)
                                 {
                                     retPRoto = BELBEDOR.Core.Field.Fields.String.CreateValue(obj.ToString());
                                 }
@@ -1428,7 +1428,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                 var project = _projectProvider.Get().GSProject;
                 if (entities == null)
                 {
-                    entities = _nativeItemRepository.GetNewEntities().Cast<BELBEDORBaseClass>().ToList();
+                    entities = _nativeItemRepository.GetNewEntities().ToList();
                 }
                 // This query is deferred, so Count() re-runs it on every progress update.
                 var nonParamEntities = entities.Where(e => !e.IsParameterShape);
@@ -1521,7 +1521,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                 }
                 foreach (var belbedorRelation in entity.GetRelationships())
                 {
-                    if (relDefs.FirstOrDefault(rd => rd.Name == belbedorRelation.Key) as IViewpointRelationDefinition is IViewpointRelationDefinition genesysRelation)
+                    if (relDefs.FirstOrDefault(rd => rd.Name == belbedorRelation.Key) is IViewpointRelationDefinition genesysRelation)
                     {
                         var relName = genesysRelation.UnmappedName;
                         AddEntityToEntityRelations(relName, belbedorRelation.Value, entity, project, entities);
@@ -1575,15 +1575,15 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                 //find the subscription entity in Genesys
                 try
                 {
-                    var subsPackage = _projectProvider.Get().GSProject.GetFolder(Syrerio.Genesys.Common.EntityDefinitionConstants.DigitalThreadPackage);
-                    if (null != subsPackage)
+                    var packageFolder = _projectProvider.Get().GSProject.GetFolder(Syrerio.Genesys.Common.EntityDefinitionConstants.DigitalThreadPackage);
+                    if (null != packageFolder)
                     {
                         foreach (var lastSubName in metadata.Keys)
                         {
                             // The first package whose stored subscription id is a prefix of the
                             // last subscription name is matched, and its id is replaced with the
                             // new value.
-                            var packageEnt = subsPackage.GetAllEntities().FirstOrDefault(p => (p.GetAttribute(Constants.BELBEDORConstants.PackageSBEid).HasValue && lastSubName.StartsWith(p.GetAttribute(Constants.BELBEDORConstants.PackageSBEid).GetValueString())));
+                            var packageEnt = packageFolder.GetAllEntities().FirstOrDefault(p => (p.GetAttribute(Constants.BELBEDORConstants.PackageSBEid).HasValue && lastSubName.StartsWith(p.GetAttribute(Constants.BELBEDORConstants.PackageSBEid).GetValueString())));
                             if (null != packageEnt)
                             {
                                 var packBELBEDORId = packageEnt.GetAttribute(Constants.BELBEDORConstants.PackageSBEid);
@@ -1730,9 +1730,9 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                         var addedEnts = _projectProvider.Get().CurrentPackage?.GetRelationships(RelationDefinitionConstants.packages).Select(e => e.TargetEntityId).ToList();
                         if (_projectProvider.Get().CurrentPackage != null)
                         {
-                            var existingChilderen = newEntity.GetRelationships().ToList();
+                            var existingRelationships = newEntity.GetRelationships().ToList();
 
-                            foreach (var rel in existingChilderen)
+                            foreach (var rel in existingRelationships)
                             {
                                 var relEnt = _projectProvider.Get().GSProject.GetEntity((rel.TargetEntityId == newEntity.Id ? rel.SourceId : rel.TargetEntityId))?.Id;
 
@@ -1806,7 +1806,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
 
             private IEntity GetExistingEntity(IProject project, IFolder folder, BELBEDORBaseClass belbedorEnt)
             {
-                var belbedorId = (belbedorEnt as BELBEDORBaseClass).Identity.Key;
+                var belbedorId = belbedorEnt.Identity.Key;
 
                 if (!string.IsNullOrWhiteSpace(belbedorId))
                 {
@@ -1845,9 +1845,9 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
             {
                 // These are the parameter shapes linked to this entity. Every shape starts on the
                 // error list and is removed only when a matching parameter definition is found.
-                var batches = entities.Where(e => e.GetParameterLinkIds().Contains(extEnt.Identity.Key)).ToList();
-                if (null == batches || batches.Count == 0) { return new List<string>(); }
-                var errorParams = batches.Select(e => e.ShapeId).ToList();
+                var linkedParameters = entities.Where(e => e.GetParameterLinkIds().Contains(extEnt.Identity.Key)).ToList();
+                if (null == linkedParameters || linkedParameters.Count == 0) { return new List<string>(); }
+                var errorParams = linkedParameters.Select(e => e.ShapeId).ToList();
 
                 var newEntityDef = localEnt.GetEntityDefinition();
                 var entityParmDefs = _projectProvider.Get().ViewpointResults.EntityDefinitions.Where(e => e.Id == newEntityDef.Id)?.FirstOrDefault()?.GetParameterDefinitions();
@@ -1859,7 +1859,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                     return errorParams;
                 }
 
-                foreach (var possibleParam in batches)
+                foreach (var possibleParam in linkedParameters)
                 {
                     
                     var actualParamDefinition = entityParmDefs.Where(pd => pd.Name.Equals(possibleParam.Identity.Name))?.FirstOrDefault();

@@ -13,17 +13,17 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Definition
     internal class ItemMapperFactory
     {
         private readonly NativeItemRepositoryFactory _nativeItemRepositoryFactory;
-        private readonly BELBEDORClassDefinitionFactory _applicationDefinitionFactory;
+        private readonly BELBEDORClassDefinitionFactory _classDefinitionFactory;
 
         public ItemMapperFactory(IApiFactory apiFactory)
         {
-            var attDefinitionFactory = new CorrelationDefinitionFactory<BELBEDORBaseClass>(
+            var correlationDefinitionFactory = new CorrelationDefinitionFactory<BELBEDORBaseClass>(
                 new SubscriptionResolverImpl<IWithIdentity>(apiFactory.createAPI<SubscriptionMapping>()).Apply);
             _nativeItemRepositoryFactory =
                 new NativeItemRepositoryFactory(apiFactory);
 
-            _applicationDefinitionFactory =
-                new BELBEDORClassDefinitionFactory(attDefinitionFactory);
+            _classDefinitionFactory =
+                new BELBEDORClassDefinitionFactory(correlationDefinitionFactory);
         }
 
         public NativeItemRepositoryImpl<BELBEDORBaseClass> register(IItemRegistrar registrar)
@@ -32,7 +32,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Definition
            
             // The registered definition and the returned repository are the same instance, so
             // pending lists seen by the caller reflect sync activity.
-            registrar.Register(_applicationDefinitionFactory.Create(assetRepository));
+            registrar.Register(_classDefinitionFactory.Create(assetRepository));
             return assetRepository;
         }
      

@@ -30,9 +30,9 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Definition
                 // fall through to "authoritative".
                 return _api.Find(e.Identity).SubscriptionId ?? "authoritative";
             }
-            catch (Exception a)
+            catch (Exception ex)
             {
-                Logger.LogException(a, LogCategory.Import);
+                Logger.LogException(ex, LogCategory.Import);
             }
 
             return "authoritative";

@@ -136,14 +136,13 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Repository
             var result = mapperName.Equals(subscriptionName);
             if (!result)
             {
-                var subName = subscriptionName;
-                var ep = subscriptionName.Replace("_", ".");
+                var dottedSubscriptionName = subscriptionName.Replace("_", ".");
                 // A name that equals the mapper only once underscores are read as dots is no
                 // strict prefix. An IndexOf of 0 alone does not prove a strict prefix.
-                result = ep.Length > mapperName.Length && ep.IndexOf(mapperName) == 0 && '.' == ep[mapperName.Length];
+                result = dottedSubscriptionName.Length > mapperName.Length && dottedSubscriptionName.IndexOf(mapperName) == 0 && '.' == dottedSubscriptionName[mapperName.Length];
                 if (!result)
                 {
-                    result = mapperName.IndexOf(subName) == 0 && '.' == mapperName[subName.Length];
+                    result = mapperName.IndexOf(subscriptionName) == 0 && '.' == mapperName[subscriptionName.Length];
                 }
             }
 

@@ -27,14 +27,14 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Attach
 
       public void execute(Project project, Action<Project> consumer, CancellationToken token)
       {
-         var v = project.GetPropertyValue("viewpoint");
+         var viewpointId = project.GetPropertyValue("viewpoint");
 
          var channel = _channelRepository();
          // A missing channel or a viewpoint mismatch means the project is not attached for this
          // viewpoint, so it attaches first and then re-runs this check.
-         if (channel == null || channel.Properties["viewpoint"] != v)
+         if (channel == null || channel.Properties["viewpoint"] != viewpointId)
          {
-            var listener = new UiAttachBeforePublishActionListener(v,
+            var listener = new UiAttachBeforePublishActionListener(viewpointId,
                () => { execute(project, consumer, token); }, _setErrorMessage);
             Task.Factory.StartNew(() => { _attachProjectService.Attach(project, listener); }, token);
          }

@@ -19,11 +19,11 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Attach
       private Action<string> setErrorMessage;
       private Action<BELBEDORInjectorState> setState;
 
-      public UiAttachActionListener(Action<bool> attachCallback, Action<string> latestErrorMessage,
+      public UiAttachActionListener(Action<bool> attachCallback, Action<string> setErrorMessage,
          Action<BELBEDORInjectorState> setState)
       {
          this.attachCallback = attachCallback;
-         this.setErrorMessage = latestErrorMessage;
+         this.setErrorMessage = setErrorMessage;
          this.setState = setState;
       }
 
@@ -32,7 +32,6 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Attach
          try
          {
             setState(BELBEDORInjectorState.ConnectingToBELBEDOR);
-            bool b = false;
             // An empty channel means none exists yet for the project, so the message carries the
             // attach link where the user can create one.
             if (channel.IsEmpty())
@@ -42,7 +41,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Attach
             }
 
             // The callback always receives false here.
-            attachCallback(b);
+            attachCallback(false);
          }
          catch (Exception e)
          {

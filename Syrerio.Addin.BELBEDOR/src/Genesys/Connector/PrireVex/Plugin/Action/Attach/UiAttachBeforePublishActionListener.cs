@@ -16,15 +16,15 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Attach
    /// </summary>
    public class UiAttachBeforePublishActionListener : IListener
    {
-      private readonly string _projectKey;
+      private readonly string _viewpointId;
       private readonly ThreadStart _onAttach;
       private readonly Action<string> _setErrorMessage;
 
-      public UiAttachBeforePublishActionListener(string projectKey, ThreadStart onAttach,
+      public UiAttachBeforePublishActionListener(string viewpointId, ThreadStart onAttach,
          Action<string> setErrorMessage)
       {
-         // The project key and resume action are required; the error setter may be null.
-         _projectKey = Preconditions.CheckNotNull(projectKey, "Argument can't be null");
+         // The viewpoint id and resume action are required; the error setter may be null.
+         _viewpointId = Preconditions.CheckNotNull(viewpointId, "Argument can't be null");
          _onAttach = Preconditions.CheckNotNull(onAttach, "Argument can't be null");
          _setErrorMessage = setErrorMessage;
       }

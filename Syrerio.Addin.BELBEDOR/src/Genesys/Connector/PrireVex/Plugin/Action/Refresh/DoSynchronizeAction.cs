@@ -60,7 +60,7 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Refresh
                 PublishOptions publishOptions = new PublishOptions();
                 RefreshOptions refreshOptions = new RefreshOptions();
 
-                Ticket ticket = await _synchronizeService.Synchronize(latestCommit, refreshOptions, (PublishOptions)publishOptions);
+                Ticket ticket = await _synchronizeService.Synchronize(latestCommit, refreshOptions, publishOptions);
                 // Set after the synchronize call returns and before polling starts.
                 listener.SetState(BELBEDORInjectorState.AwaitingPublishConfirmation);
                 latestCommit = await checkCommit(ticket, latestCommit);

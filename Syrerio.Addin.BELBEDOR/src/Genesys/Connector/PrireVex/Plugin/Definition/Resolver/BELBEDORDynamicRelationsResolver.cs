@@ -25,16 +25,16 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Definition.Resolver
             List<IRelation<T>> list = new List<IRelation<T>>();
             
 
-            foreach (var relName in item.GetRelationships())
+            foreach (var relation in item.GetRelationships())
             {
-                foreach (var first in relName.Value)
+                foreach (var link in relation.Value)
                 {
 
                     // This check repeats for every link under a name, so the list ends with one
                     // relation per name.
-                    if (!list.Any(r => r.Name.Equals(relName.Key)))
+                    if (!list.Any(r => r.Name.Equals(relation.Key)))
                     {
-                        list.Add(new Relation<T, BELBEDORBaseClass>(relName.Key, new ReferenceManager<T, BELBEDORBaseClass>(relName.Key)));
+                        list.Add(new Relation<T, BELBEDORBaseClass>(relation.Key, new ReferenceManager<T, BELBEDORBaseClass>(relation.Key)));
                     }
 
 
