@@ -525,14 +525,13 @@ namespace PlatformStub
 
         private static LifecycleProto Lifecycle(string key, ExternalItemServerEnvelope item, EntitySetProto set)
         {
-            var lifecycle = new LifecycleProto
+            return new LifecycleProto
             {
                 Id = key, Nqn = item?.Fingerprint ?? "", PartitionName = set.PartitionName, EntitySetName = set.Name,
                 VariantType = VariantTypeProto.Model, VersionStatus = item == null ? VersionStatus.Deleted : VersionStatus.Committed,
                 Name = item?.ExternalItemBin?.ExternalName ?? item?.ExternalItemBinV6?.ExternalName ?? "",
                 Fqn = item?.ExternalItemBin?.ObjectType ?? item?.ExternalItemBinV6?.ObjectType ?? ""
             };
-            return lifecycle;
         }
 
         private SubscriptionRecord MustGetSubscription(SubscriptionRequestProto request) =>

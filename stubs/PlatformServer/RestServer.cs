@@ -101,7 +101,7 @@ namespace PlatformStub
                 else if (method == "GET" && path.StartsWith("/delta/commits/"))
                 {
                     var commit = _state.QueryCommits(Uri.UnescapeDataString(path.Substring("/delta/commits/".Length)), new Dictionary<string, string>()).FirstOrDefault();
-                    Reply(response, commit == null ? 404 : 200, (JToken)commit ?? new JObject { ["error"] = "commit not found" });
+                    Reply(response, commit == null ? 404 : 200, commit ?? new JObject { ["error"] = "commit not found" });
                 }
                 else if (method == "GET" && path == "/delta/commits")
                 {

@@ -677,7 +677,7 @@ namespace Syrerio.Genesys.Client.InMemory
         public IEntity GetTarget() => Target;
         public IRelationDefinition GetRelationDefinition() => Definition;
         public IRelationDefinition GetComplementRelationDefinition() => Definition.Complement;
-        public IEntity Traverse(IEntity from) => from.Id == Source.Id ? (IEntity)Target : Source;
+        public IEntity Traverse(IEntity from) => from.Id == Source.Id ? Target : Source;
 
         public void Delete()
         {

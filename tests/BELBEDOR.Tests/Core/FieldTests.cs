@@ -100,9 +100,9 @@ namespace BELBEDOR.Tests.Core
                 var image = new Image { MediaType = "image/png", Value = ImmutableArray.Create<byte>(137, 80, 78, 71) };
                 Assert.Equal(image.Value.ToArray(), RoundTrip(Fields.Image, image).Value.ToArray());
                 Assert.Equal(new byte[] { 0, 255, 7 }, RoundTrip(Fields.Base64, new byte[] { 0, 255, 7 }));
-                var hex = Fields.Html.CreateValue(html);
-                Assert.Null(Fields.Html.FromValue(hex with { Type = "rtf" }));
-                Assert.Throws<InvalidEncodingException>(() => Fields.Html.FromValue(hex with { Plain = hex.Plain.Replace("base64", "hex") }));
+                var htmlValue = Fields.Html.CreateValue(html);
+                Assert.Null(Fields.Html.FromValue(htmlValue with { Type = "rtf" }));
+                Assert.Throws<InvalidEncodingException>(() => Fields.Html.FromValue(htmlValue with { Plain = htmlValue.Plain.Replace("base64", "hex") }));
             },
         };
 

@@ -24,7 +24,7 @@ namespace BELBEDOR.Tests.Jobs
             docs.Select(d => new Doc { Id = d.id, Name = d.name, Size = d.size }).ToArray();
 
         [Fact]
-        public async Task Job1_ConfigureAndSignIn()
+        public async Task ConfigureAndSignIn()
         {
             // Tokens shorter-lived than the client's one-minute margin count as expired at once.
             using var server = new PlatformServer(0, 0, new Dictionary<string, string> { ["alice"] = "pw" }, new PlatformSettings { TokenLifetimeSeconds = 30 }).Start();
@@ -43,7 +43,7 @@ namespace BELBEDOR.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job2_ConnectToChannel()
+        public async Task ConnectToChannel()
         {
             var name = _f.NewChannel("project-2");
             using var client = await Client.SignIn(_f);
@@ -59,7 +59,7 @@ namespace BELBEDOR.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job3_PublishItems()
+        public async Task PublishItems()
         {
             var name = _f.NewChannel();
             using var client = await Client.SignIn(_f);
@@ -77,7 +77,7 @@ namespace BELBEDOR.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job4_RefreshItems()
+        public async Task RefreshItems()
         {
             var name = _f.NewChannel();
             using var publisher = await Client.SignIn(_f);
@@ -121,7 +121,7 @@ namespace BELBEDOR.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job5_Synchronize()
+        public async Task Synchronize()
         {
             var (alice, bob, name) = await TwoOnOneChannel();
             using (alice) using (bob)
@@ -145,7 +145,7 @@ namespace BELBEDOR.Tests.Jobs
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public async Task Job5_RebaseLocalChange(bool acceptYours)
+        public async Task RebaseLocalChange(bool acceptYours)
         {
             var (alice, bob, _) = await TwoOnOneChannel();
             using (alice) using (bob)
@@ -178,7 +178,7 @@ namespace BELBEDOR.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job5_PublishFromAnOldBase_AsksForFullSync()
+        public async Task PublishFromAnOldBase_AsksForFullSync()
         {
             var (alice, bob, name) = await TwoOnOneChannel();
             using (alice) using (bob)
@@ -217,7 +217,7 @@ namespace BELBEDOR.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job6_Verify()
+        public async Task Verify()
         {
             var (alice, bob, _) = await TwoOnOneChannel();
             using (alice) using (bob)
@@ -234,7 +234,7 @@ namespace BELBEDOR.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job6_VerifyAfterPublish()
+        public async Task VerifyAfterPublish()
         {
             var name = _f.NewChannel();
             using var client = await Client.SignIn(_f);
@@ -250,7 +250,7 @@ namespace BELBEDOR.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job7_AuditTrackingAndCommits()
+        public async Task AuditTrackingAndCommits()
         {
             var name = _f.NewChannel();
             using var client = await Client.SignIn(_f);
@@ -276,7 +276,7 @@ namespace BELBEDOR.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job8_SubscriptionsPartitionsAndEntitySets()
+        public async Task SubscriptionsPartitionsAndEntitySets()
         {
             var origin = _f.NewChannel();
             var subscriber = _f.NewChannel();
@@ -315,7 +315,7 @@ namespace BELBEDOR.Tests.Jobs
         }
 
         [Fact]
-        public async Task Job9_UpgradeChannelSubscriptions()
+        public async Task UpgradeChannelSubscriptions()
         {
             var origin = _f.NewChannel();
             var subscriber = _f.NewChannel();
