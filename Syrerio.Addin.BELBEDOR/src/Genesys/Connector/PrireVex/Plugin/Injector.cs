@@ -1421,15 +1421,11 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin
                 return convertedProperties;
             }
 
-            private async Task ImportEntities(List<BELBEDORBaseClass> entities = null)
+            private async Task ImportEntities(List<BELBEDORBaseClass> entities)
             {
                 // The relationship count covers only the latest import.
                 RelationshipCreatedCount = 0;
                 var project = _projectProvider.Get().GSProject;
-                if (entities == null)
-                {
-                    entities = _nativeItemRepository.GetNewEntities().ToList();
-                }
                 // This query is deferred, so Count() re-runs it on every progress update.
                 var nonParamEntities = entities.Where(e => !e.IsParameterShape);
                 int curCount = 0;
