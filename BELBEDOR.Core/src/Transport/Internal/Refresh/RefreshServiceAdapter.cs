@@ -177,13 +177,7 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
                 var response = await callback(opts);
 
                 //update commitId
-                var commitIdOrDefault = response.GetCommitIdOrDefault("");
-                // An empty commit id, as set for Empty tickets, leaves the stored marker as it is.
-                if (!string.IsNullOrEmpty(commitIdOrDefault))
-                {
-                    //save commit id
-                    await _commitStore.Save(opts.MustGetChannel().Name, commitIdOrDefault);
-                }
+                await SaveCommitId(opts, response);
 
                 //report-refreshed
                 await _readinessService.ReportRefreshDone(Operation.Status.Refreshed, opts, null);
@@ -245,11 +239,9 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
                 logger.Debug("refresh: need to do reset refresh");
                 // A reset refresh uses an empty commit id to refetch everything; the retry
                 // decision below still applies afterwards.
-                var resetResponse = await _refreshService.Refresh("", opts);
-                var resetCommitId = resetResponse.GetCommitIdOrDefault("");
+                var resetCommitId = await SaveCommitId(opts, await _refreshService.Refresh("", opts));
                 if (!string.IsNullOrEmpty(resetCommitId))
                 {
-                    await _commitStore.Save(opts.MustGetChannel().Name, resetCommitId);
                     commitId = resetCommitId;
                 }
             }
@@ -288,6 +280,20 @@ namespace BELBEDOR.Core.Transport.Internal.Refresh
 
             //retry
             return await InternalRefresh(commitId, opts, AttemptsDecoratorRefreshStrategy.DecrementAttempts(strategy));
+        }
+
+        /// <returns>the response's commit id, or "" when it has none</returns>
+        private async Task<string> SaveCommitId(RefreshOptions opts, RefreshResponse response)
+        {
+            var commitIdOrDefault = response.GetCommitIdOrDefault("");
+            // An empty commit id, as set for Empty tickets, leaves the stored marker as it is.
+            if (!string.IsNullOrEmpty(commitIdOrDefault))
+            {
+                //save commit id
+                await _commitStore.Save(opts.MustGetChannel().Name, commitIdOrDefault);
+            }
+
+            return commitIdOrDefault;
         }
 
         private static Task<RefreshResponse> AsRefreshResponse(Channel channel, Ticket handshakeTicket)
