@@ -131,6 +131,17 @@ namespace Syrerio.Addin.BELBEDOR.Tests
             Assert.Equal(new[] { avionics, new[] { "ESC Quad" } }, scopes);
             Assert.Empty(Injector.Instance.Errors);
             Assert.Equal(new[] { avionics, new[] { "ESC Quad" } }, records.Select(r => r.Items.Values.Select(i => i.ExternalItemBin?.ExternalName ?? i.ExternalItemBinV6?.ExternalName).OrderBy(n => n).ToArray()).ToList());
+
+            // With the other viewpoint's channel attached, the publish attaches to its own first.
+            Assert.True(await Injector.Instance.AttachToChannel(channels.Single(c => c.Name == records[0].Name)));
+            model.Add("Prop Guard", 0.2, propulsion);
+            Injector.Instance.Package = propulsion;
+            Injector.Instance.Viewpoint = power;
+            Injector.Instance.PopulateNativeItemRepo();
+            using (var source = new CancellationTokenSource())
+                await AddinFixture.Within(Injector.Instance.Publish(source, propulsion, new List<IEntity> { propulsion }));
+            Assert.Empty(Injector.Instance.Errors);
+            Assert.Equal(new[] { "ESC Quad", "Prop Guard" }, records[1].Items.Values.Select(i => i.ExternalItemBin?.ExternalName ?? i.ExternalItemBinV6?.ExternalName).OrderBy(n => n));
         }
 
         [Fact]

@@ -82,9 +82,16 @@ namespace BELBEDOR.Core.Mapper
                         if (targetInstance != null)
                         {
                             var linkLocator = ShapesMapper.CreateLinkLocator(relationDto);
-                            // CreateLink runs for every action, including REMOVE; the link locator
-                            // is built from the whole DTO.
-                            relation.CreateLink(instance, linkLocator, targetInstance);
+                            // A REMOVE relation removes its link; any other action creates it. The
+                            // link locator is built from the whole DTO.
+                            if (relationDto.Action == Action.REMOVE)
+                            {
+                                relation.RemoveLink(instance, linkLocator, targetInstance);
+                            }
+                            else
+                            {
+                                relation.CreateLink(instance, linkLocator, targetInstance);
+                            }
                         }
                     }
                 }

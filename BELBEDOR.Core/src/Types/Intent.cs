@@ -24,10 +24,7 @@ namespace BELBEDOR.Core.Types
 		PARTIAL_SYNC,
 		[EnumMember(Value = "upgrade")]
 		UPGRADE,
-		/// <summary>
-		/// PARTIAL_UPGRADE writes the same string as UPGRADE, so both read back as UPGRADE.
-		/// </summary>
-		[EnumMember(Value = "upgrade")]
+		[EnumMember(Value = "partial-upgrade")]
 		PARTIAL_UPGRADE,
 		[EnumMember(Value = "verify")]
 		VERIFY,

@@ -1,6 +1,7 @@
 using System;
 using BELBEDOR.Core.Services;
 using BELBEDOR.Core.Types;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -32,6 +33,13 @@ namespace BELBEDOR.Tests.Core
         public void GrpcEndpointParsed(string configured, string host, int port, bool secure)
         {
             Assert.Equal(new Endpoint(host, port, secure), EndpointFix.FixGrpcEndpoint(configured));
+        }
+
+        [Fact]
+        public void EachIntentReadsBackAsWritten()
+        {
+            foreach (Intent intent in Enum.GetValues(typeof(Intent)))
+                Assert.Equal(intent, JsonConvert.DeserializeObject<Intent>(JsonConvert.SerializeObject(intent)));
         }
 
         private static Configuration Parse(string json, Func<Configuration, Configuration> decorator = null)

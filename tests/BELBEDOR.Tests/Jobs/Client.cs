@@ -49,10 +49,12 @@ namespace BELBEDOR.Tests.Jobs
         public string Name { get; set; } = "";
         public int Size { get; set; }
         public string Subscription { get; set; }
+        /// <summary>The ids of the documents this one links to.</summary>
+        public List<string> Links { get; } = new List<string>();
     }
 
     /// <summary>The connector's own documents, found and changed by the SDK through the item definition.</summary>
-    public class DocRepository : ISearchableNativeItemRepository<Doc>
+    public class DocRepository : ISearchableNativeItemRepository<Doc>, ILinkManager<Doc, Doc>
     {
         public ConcurrentDictionary<string, Doc> Docs { get; } = new ConcurrentDictionary<string, Doc>();
         public List<string> Created = new List<string>(), Deleted = new List<string>();
@@ -68,6 +70,9 @@ namespace BELBEDOR.Tests.Jobs
         public Doc Save(Correlation correlation, ShapesByName shapesByName, Doc item) => Docs[item.Id] = item;
         public void Delete(ItemLocator locator) { Deleted.Add(locator.Get("id")); Docs.TryRemove(locator.Get("id") ?? "", out _); }
         public ICountableEnumerator FindAllBy(Channel channel) => new ListCountableEnumerator<Doc>(Docs.Values.OrderBy(d => d.Id).ToList());
+        public IEnumerable<Link<Doc>> GetLinks(Doc source, string relationName) => source.Links.Select(id => Link<Doc>.To(Docs[id]));
+        public void CreateLink(Doc source, LinkLocator locator, Doc target) => source.Links.Add(target.Id);
+        public void RemoveLink(Doc source, LinkLocator locator, Doc target) => source.Links.Remove(target.Id);
 
         public ItemDefinition<Doc> Definition()
         {
@@ -75,6 +80,7 @@ namespace BELBEDOR.Tests.Jobs
             var shape = new Shape<Doc>.Builder { ShapeId = "doc", ShapeType = "document" };
             shape.Fields["name"] = p.String(d => d.Name, (d, v) => d.Name = v);
             shape.Fields["size"] = p.Integer(d => d.Size, (d, v) => d.Size = v);
+            shape.AddRelationTo("links", this);
             return ItemDefinition<Doc>.Of(this)
                 .WithCorrelationDefinition(new CorrelationDefinition<Doc>.Builder
                 {

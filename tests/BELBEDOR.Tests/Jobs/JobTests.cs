@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 using BELBEDOR.Core;
 using BELBEDOR.Core.Domain.Audit;
 using BELBEDOR.Core.Domain.Subscription;
+using BELBEDOR.Core.Dto.Builders;
+using BELBEDOR.Core.Mapper;
 using BELBEDOR.Core.Rebase;
 using BELBEDOR.Core.Transport;
 using BELBEDOR.Core.Transport.Upgrade;
@@ -104,6 +106,14 @@ namespace BELBEDOR.Tests.Jobs
             Assert.Equal(new[] { "c" }, reader.Repository.Deleted);
             Assert.Equal(new[] { "a", "b" }, reader.Repository.Docs.Keys.OrderBy(x => x));
             Assert.Equal(Operation.Status.Current, (await reader.Transport.ProvideRefreshService().Refresh()).Ticket.Status);
+
+            // An update that removes a link takes it from the native document.
+            reader.Repository.Docs["a"].Links.Add("b");
+            var mapper = (ItemMapper)reader.Services.ItemRegistrar;
+            var update = new ItemBuilder(mapper.MapToExternalItem(reader.Repository.Docs["a"]));
+            update.Shapes[0].Relations[0].Action = BELBEDOR.Core.Dto.Action.REMOVE;
+            mapper.MapToNativeItem(new ItemEnvelope { Item = update.Build() }, MappingOperation.UPDATE);
+            Assert.Empty(reader.Repository.Docs["a"].Links);
         }
 
         /// <summary>Two users on one channel, each with the items published first.</summary>

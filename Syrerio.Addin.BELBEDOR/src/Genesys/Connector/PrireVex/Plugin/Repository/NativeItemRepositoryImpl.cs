@@ -167,15 +167,14 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Repository
         }
 
         /// <summary>
-        /// Only items that already exist are saved again. A new item is returned without being
-        /// stored, and errors are logged and swallowed.
+        /// The item is saved whether or not it is stored already, and errors are logged and
+        /// swallowed.
         /// </summary>
         public E Create(Correlation correlation, E item)
         {
             try
             {
-                E saved = _repository.Find(item.Identity);
-                if (saved != null) Save(correlation, item);
+                Save(correlation, item);
             }
             catch (Exception e)
             {

@@ -28,9 +28,9 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Services
         /// </summary>
         public async void Attach(Project project, IListener listener)
         {
-            var channelProps = PropsFactory.CreateChannelProps(project);
             try
             {
+                var channelProps = PropsFactory.CreateChannelProps(project);
                 var channel = await ConnectService.Connect(channelProps);
                 // If Connect returns an empty sequence, the listener gets a null channel.
                 await listener.OnAttach(channel.FirstOrDefault(), project, RestService);

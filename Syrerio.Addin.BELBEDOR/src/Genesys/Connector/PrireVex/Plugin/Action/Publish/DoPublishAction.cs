@@ -39,7 +39,9 @@ namespace Syrerio.Genesys.Connector.PrireVex.Plugin.Action.Publish
             listener.SetState(BELBEDORInjectorState.AwaitingPublish);
             // Stored so that the polling loop can stop when cancellation is requested.
             _token = token;
-            Task.Factory.StartNew(() => doPublish(listener, project.ExportCommitId), token);
+            _doActionAfterAttached.execute(project, (p) => {
+                Task.Factory.StartNew(() => doPublish(listener, p.ExportCommitId), token);
+            }, token);
 
         }
 
